@@ -10,7 +10,6 @@ using ITTranslate2026_Net10;
 using Syncfusion.Licensing;
 using Syncfusion.WinForms.Controls;
 using Syncfusion.Windows.Forms;
-using Syncfusion.Windows.Forms.Grid;
 using Syncfusion.Windows.Forms.Tools;
 using System;
 using System.Collections.Generic;
@@ -371,6 +370,7 @@ namespace IPropertyGrid
         {
             SyncfusionLicenseProvider.RegisterLicense("YOUR-SYNCFUSION-LICENSE-KEY");
             InitializeComponent();
+            coboiPropKonfig.SelectedIndexChanged -= new EventHandler(coboiPropKonfig_SelectedIndexChanged);
 
             if (invApp == null)
             {
@@ -429,6 +429,37 @@ namespace IPropertyGrid
         }
 
         /// <summary>
+        /// Start: Oberfläche, Inventor-Ereignisse, SelectSetWatcher, Watchdog, dann der
+        /// "FirstTime"-Durchlauf (Konfiguration) und der erste echte Aufbau des Grids.
+        /// </summary>
+        private void Form1_Shown(object sender, EventArgs e)
+        {
+            Version ??= Assembly.GetExecutingAssembly().GetName().Version.ToString();
+            InitializeUI();
+
+            invAppEvents.OnApplicationOptionChange += InvAppEvents_OnApplicationOptionChange;
+            invAppEvents.OnSaveDocument += InvAppEvents_OnSaveDocument;
+            assemblyEvents = invApp.AssemblyEvents;
+            assemblyEvents.OnOccurrenceChange += AssemblyEvents_OnOccurrenceChange;
+            transactionEvents = invApp.TransactionManager.TransactionEvents;
+            transactionEvents.OnUndo += TransactionEvents_OnUndo;
+            transactionEvents.OnRedo += TransactionEvents_OnRedo;
+            userInputEvents = invApp.CommandManager.UserInputEvents;
+            userInputEvents.OnTerminateCommand += UserInputEvents_OnTerminateCommand;
+
+            SelectSetWatcher.Initialize(invApp);
+            SelectSetWatcher.OnSelectionChanged += SelectSetWatcher_OnSelectionChanged;
+
+            _watchdogTimer = new System.Windows.Forms.Timer { Interval = 1000 };
+            _watchdogTimer.Tick += WatchdogTick;
+            _watchdogTimer.Start();
+
+            UpdateGrid("FirstTime");
+            firstTime = false;
+            UpdateGrid("Form1_Shown");
+        }
+
+        /// <summary>
         /// Setting cbCalculateMass.Checked raises CheckedChanged, which saves the setting and asks
         /// for a grid rebuild. Setting 1 forces it on, setting 2 off, and setting 3 restores the
         /// last state; any other value leaves it off.
@@ -454,7 +485,8 @@ namespace IPropertyGrid
             // Im Einzelteil oder ohne Auswahl gibt es nichts einzustellen.
             EnableModelStateUI(false);
 
-            // Massenberechnung zunächst ausschalten
+            // Massenberechnung zunächst ausschalten; den letzten Zustand vorher lesen
+            bool masseZuletztAN = Properties.Settings.Default.MasseeigenschaftZuletztAN;
             cbCalculateMass.Checked = false;
             SetCalculateMass(false);
 
@@ -473,7 +505,7 @@ namespace IPropertyGrid
                     cbCalculateMass.Checked = false;
                     break;
                 case 3:
-                    cbCalculateMass.Checked = Properties.Settings.Default.MasseeigenschaftZuletztAN;
+                    cbCalculateMass.Checked = masseZuletztAN;
                     break;
             }
             // Iso-Sprache Setzen
@@ -500,7 +532,7 @@ namespace IPropertyGrid
 
                 Invalidate(true); // Rekursiv alle Kinder aktualisieren
             }
-            HandlingCode = HandlingCodeEnum.kEventCanceled;
+            HandlingCode = HandlingCodeEnum.kEventHandled;
         }
         private void ToggleIAMButtons(bool bValue)
         {
@@ -1580,8 +1612,8 @@ namespace IPropertyGrid
 
             string sel = coboActiveModelState.SelectedItem.ToString();
 
-            // Tag als Liste von Exemplaren behandeln
-            if (coboActiveModelState.Tag is List<ComponentOccurrence> occList)
+            // Tag als Liste von Exemplaren behandeln (ein einzelnes Exemplar als Liste mit einem Element)
+            if ((coboActiveModelState.Tag is ComponentOccurrence tagOcc ? new List<ComponentOccurrence> { tagOcc } : coboActiveModelState.Tag) is List<ComponentOccurrence> occList)
             {
                 foreach (ComponentOccurrence vOccurrence in occList)
                 {
@@ -1991,7 +2023,7 @@ namespace IPropertyGrid
                         var referencedDoc = drawView.ReferenceDocument();
                         if (referencedDoc != null)
                         {
-                            sb.AppendLine($"Ansicht {drawView.Name}: {referencedDoc.FullDocumentName.Split(@"\").Last()}");
+                            sb.AppendLine($"Ansicht {drawView.Name}: {referencedDoc.FullDocumentName.Split('\\').Last()}");
                         }
                     }
                     zweig = "Drawing/nur Ansichten";
@@ -2636,7 +2668,8 @@ namespace IPropertyGrid
                                 }
                             }
 
-                            // Bei verschiedenen Werten Eintrag "verschieden" voranstellen
+                            // Bei verschiedenen Werten Eintrag "verschieden" einmal voranstellen, sonst entfernen
+                            pDef.DefaultValues.Remove(Constants._VERSCHIEDEN_);
                             if (Helper.DistinctAssets(cColl).Count > 1)
                             {
                                 pDef.DefaultValues.Insert(0, Constants._VERSCHIEDEN_);
@@ -2708,7 +2741,7 @@ namespace IPropertyGrid
                 {
                     if (invApp.ActiveView != null)
                     {
-                        SetFocus(invApp.ActiveView.HWND);
+                        SetFocus((IntPtr)invApp.ActiveView.HWND);
                         System.Windows.Forms.Application.DoEvents();
                     }
                 }
@@ -3181,7 +3214,7 @@ namespace IPropertyGrid
         }
         private void btnBOM_Click(object sender, EventArgs e)
         {
-            if (Properties.Settings.Default.InventorToolsStuecklVerwenden)
+            if (Properties.Settings.Default.CalsaTorStuecklVerwenden)
             {
                 invApp.CommandManager.ControlDefinitions["IT2025_STUCKLISTE"].Execute();
             }
@@ -3445,7 +3478,7 @@ namespace IPropertyGrid
         }
 
         /// <summary>
-        /// The selection events are detached and the timers stopped first, so that no new update is
+        /// The selection and Inventor events are detached and the timers stopped first, so that no new update is
         /// queued while the form closes. The short sleep gives callbacks that are already running
         /// time to see _isClosing.
         /// </summary>
@@ -3455,6 +3488,17 @@ namespace IPropertyGrid
 
             // SelectSetWatcher abmelden
             SelectSetWatcher.OnSelectionChanged -= new SelectSetWatcher.MySelectSetChangedEventHandler(SelectSetWatcher_OnSelectionChanged);
+
+            // Inventor-Ereignisse abmelden (in Form1_Shown angemeldet)
+            if (userInputEvents != null)
+            {
+                invAppEvents.OnApplicationOptionChange -= InvAppEvents_OnApplicationOptionChange;
+                invAppEvents.OnSaveDocument -= InvAppEvents_OnSaveDocument;
+                assemblyEvents.OnOccurrenceChange -= AssemblyEvents_OnOccurrenceChange;
+                transactionEvents.OnUndo -= TransactionEvents_OnUndo;
+                transactionEvents.OnRedo -= TransactionEvents_OnRedo;
+                userInputEvents.OnTerminateCommand -= UserInputEvents_OnTerminateCommand;
+            }
 
             _watchdogTimer?.Stop();
             

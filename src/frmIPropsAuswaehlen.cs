@@ -457,128 +457,6 @@ namespace IPropertyGrid
 
         private string fullFileNameConfig = "";
 
-        /// <summary>
-        /// lese xml-Datei und trage die Werte in das dataGridView1 ein
-        /// </summary>
-        private void XmlImport()
-        {
-            // With no config file, an empty default table is built with the full column set, so
-            // the grid can bind and rows can be added.
-            if (!File.Exists(fullFileNameConfig))
-            {
-                var cfgDataSet = new DataSet(Path.GetFileNameWithoutExtension(fullFileNameConfig));
-                // * Vorgabe
-                var tbl = new DataTable(TR.T("Vorgabe", 426));   // * Default
-                tbl.Columns.Add(TR.T("EigenschaftName", 427), typeof(string));
-                tbl.Columns.Add(TR.T("Datentyp", 410), typeof(string));
-                tbl.Columns.Add(TR.T("NurLesen", 428), typeof(bool));
-                tbl.Columns.Add(TR.T("Werte", 412), typeof(string));
-                tbl.Columns.Add(TR.T("Fix", 413), typeof(bool));
-                tbl.Columns.Add(TR.T("Datei", 16), typeof(bool));
-                tbl.Columns.Add(TR.T("Exemplar", 15), typeof(bool));
-                tbl.Columns.Add(TR.T("Eindeutig", 414), typeof(bool));
-                tbl.Columns.Add("IstSystem", typeof(bool));
-                tbl.Columns.Add("IPT", typeof(bool));
-                tbl.Columns.Add("IAM", typeof(bool));
-                tbl.Columns.Add("IDWDWG", typeof(bool));
-                cfgDataSet.Tables.Add(tbl);
-
-                dataGridView1.Tag = cfgDataSet;
-                dataGridView1.Columns.Clear();
-                dataGridView1.DataSource = tbl;
-
-                dataGridView1.Columns["IstSystem"].Visible = false;
-                coboiPropKonfig.Items.Add(TR.T("Vorgabe", 426)); // * Default
-                coboiPropKonfig.SelectedIndex = 0;
-                return;
-            }
-
-            try
-            {
-                var cfgDataSet = new DataSet();
-                cfgDataSet.ReadXml(fullFileNameConfig);
-
-                // Files written before the IPT, IAM and IDWDWG columns existed get them added
-                // here. Without them, the row loop below would throw on the missing column.
-                foreach (DataTable table in cfgDataSet.Tables) // Backward compatibility!
-                {
-                    if (!table.Columns.Contains("IPT"))
-                    {
-                        table.Columns.Add("IPT", typeof(bool));
-                    }
-                    if (!table.Columns.Contains("IAM"))
-                    {
-                        table.Columns.Add("IAM", typeof(bool));
-                    }
-                    if (!table.Columns.Contains("IDWDWG"))
-                    {
-                        table.Columns.Add("IDWDWG", typeof(bool));
-                    }
-                }
-                // Empty document-type flags default to true, so older entries stay visible for
-                // parts, assemblies and drawings.
-                foreach (DataTable dt in cfgDataSet.Tables)                     // Backward compatibility!
-                {
-                    foreach (DataRow row in dt.Rows)
-                    {
-                        if (row["IPT"] is DBNull) row["IPT"] = true;
-                        if (row["IAM"] is DBNull) row["IAM"] = true;
-                        if (row["IDWDWG"] is DBNull) row["IDWDWG"] = true;
-                    }
-                }
-
-                dataGridView1.Tag = cfgDataSet;
-                // A file with a single table is the single-configuration format. IstSystem is
-                // added if it is missing.
-                if (cfgDataSet.Tables.Count == 1)
-                {
-                    var tbl = cfgDataSet.Tables[0];
-                    if (!tbl.Columns.Contains("IstSystem"))
-                    {
-                        tbl.Columns.Add("IstSystem", typeof(bool));
-                    }
-                    // The old fixed table name is shown as the localized default entry. xmlExport
-                    // writes the same DataSetName back.
-                    if (tbl.TableName == "iPropertyBrowser2025")
-                    {
-                        tbl.TableName = TR.T("Vorgabe", 426);    // * Default
-                        cfgDataSet.DataSetName = "iPropertyBrowser2025";
-                    }
-                }
-                // The default entry is always item 0. The loop skips the table with that name so
-                // it does not appear twice.
-                coboiPropKonfig.Items.Clear();
-                coboiPropKonfig.Items.Add(TR.T("Vorgabe", 426)); // * Default
-                foreach (DataTable dataTable in cfgDataSet.Tables)
-                {
-                    if (dataTable.TableName == (TR.T("Vorgabe", 426)))
-                    { /*do nothing*/ }
-                    else
-                    {
-                        coboiPropKonfig.Items.Add(dataTable.TableName);
-                    }
-                }
-                // The last used configuration is restored only if a table of that name still
-                // exists. Otherwise the default at index 0 is selected.
-                if (!string.IsNullOrEmpty(Properties.Settings.Default.iPropConfig) && cfgDataSet.Tables.Contains(Properties.Settings.Default.iPropConfig))
-                {
-                    // ComboBox.FindString matches the first item that starts with the text,
-                    // ignoring case. A stored name that prefixes another name can therefore select
-                    // the earlier item.
-                    coboiPropKonfig.SelectedIndex = coboiPropKonfig.FindString(Properties.Settings.Default.iPropConfig);
-                }
-                else if (coboiPropKonfig.Items.Count > 0)
-                {
-                    coboiPropKonfig.SelectedIndex = 0;
-                }
-            }
-            catch (Exception)
-            {
-                // * Die Datei {filename} konnte nicht geladen werden!
-                MessageBoxAdv.Show(this.Parent, TR.T("Die Datei {filename} konnte nicht geladen werden!", 429, fullFileNameConfig), Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
-            }
-        }
-
         private void DataGridView1Formatieren()
         {
             // Spalte 0
@@ -670,69 +548,6 @@ namespace IPropertyGrid
                     r.Cells[TR.T("Datei", 16)].ReadOnly = true; // * Datei
                     r.Cells[TR.T("Exemplar", 15)].Value = false; // * Exemplar
                     r.Cells[TR.T("Exemplar", 15)].ReadOnly = true; // * Exemplar
-                }
-            }
-        }
-
-        private void xmlExport()
-        {
-            if (fullFileNameConfig is not null)
-            {
-                var cfgDir = Path.GetDirectoryName(fullFileNameConfig);
-                if (cfgDir is not null)
-                {
-                    // The directory is created only when missing. If creation fails, the export
-                    // stops before touching any file.
-                    if (!Directory.Exists(cfgDir))
-                    {
-                        try
-                        {
-                            Directory.CreateDirectory(cfgDir);
-                        }
-                        catch
-                        {
-                            MessageBoxAdv.Show(this,
-                                TR.T("Das Konfigurationsverzeichnis {cfgdir} konnte nicht neu angelegt werden. Stellen Sie sicher, dass dieses Verzeichnis erstellt werden kann und wiederholen Sie den Vorgang.", 430, cfgDir), // * Das Konfigurationsverzeichnis {cfgdir} konnte nicht neu angelegt werden. Stellen Sie sicher, dass dieses Verzeichnis erstellt werden kann und wiederholen Sie den Vorgang.
-                                Text,
-                                MessageBoxButtons.OK,
-                                MessageBoxIcon.Error);
-                            return;
-                        }
-                    }
-                    try
-                    {
-                        // Before each write, the previous file is copied over a single ".alt.xml"
-                        // backup. Only one generation is kept.
-                        if (File.Exists(fullFileNameConfig))    // Backup!
-                        {
-                            var cfgBackup = Path.Combine(cfgDir, Configuration.CfgFileName + ".alt.xml");
-                            File.Copy(fullFileNameConfig, cfgBackup, true);
-                        }
-                        if (dataGridView1.Tag is DataSet ds)
-                        {
-                            // A single configuration is always written under the localized default
-                            // name and the fixed DataSetName, matching what XmlImport expects on
-                            // reload.
-                            if (ds.Tables.Count == 1)
-                            {
-                                ds.Tables[0].TableName = TR.T("Vorgabe", 426);  // * Default
-                                ds.DataSetName = "iPropertyBrowser2025";
-                            }
-                            // WriteSchema stores the column types. Without it, the bool columns
-                            // would read back as strings.
-                            ds.WriteXml(fullFileNameConfig, XmlWriteMode.WriteSchema);
-
-                            if (coboiPropKonfig.SelectedItem != null)
-                            {
-                                Properties.Settings.Default.iPropConfig = coboiPropKonfig.SelectedItem.ToString();
-                                Properties.Settings.Default.Save();
-                            }
-                        }
-                    }
-                    catch (Exception ex2)
-                    {
-                        MessageBoxAdv.Show(this, ex2.Message, fullFileNameConfig);
-                    }
                 }
             }
         }
@@ -1061,9 +876,9 @@ namespace IPropertyGrid
                 // The values list is kept in the Tag so a later re-add restores it.
                 lvi.SubItems.Add((string)dr[1]).Tag = dr[TR.T("Werte", 412)]; // * Werte
                 listviewVerfügbare.Items.Add(lvi);
-                // Delete on a row that was added in this session removes it at once. A loaded row
-                // stays in the table marked as deleted.
-                dr.Delete();
+                // Remove takes loaded rows out of the table too (Delete would keep them as
+                // deleted), so table row i stays grid row i for the index uses here and in CellClick.
+                dr.Table.Rows.Remove(dr);
             }
         }
 

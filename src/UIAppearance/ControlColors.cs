@@ -201,6 +201,27 @@ internal static class ControlColors
         }
     }
 
+    /// <summary>Window background (form, panels, labels); the same as BackgrundColor.</summary>
+    public static System.Drawing.Color WndBack => BackgrundColor;
+
+    /// <summary>Window text colour; the same as NormalTextColor.</summary>
+    public static System.Drawing.Color WndText => NormalTextColor;
+
+    /// <summary>Background of input controls (combo boxes, check and radio buttons); the same as PanelBackColor.</summary>
+    public static System.Drawing.Color CtrlBack => PanelBackColor;
+
+    /// <summary>Higher-contrast text of the header labels; the same as ButtonTextColor.</summary>
+    public static System.Drawing.Color WndTextMain => ButtonTextColor;
+
+    /// <summary>Background of the property-name labels; the same as GridRowColor (every channel is at least 7, the row highlight subtracts 7).</summary>
+    public static System.Drawing.Color WndAlternate => GridRowColor;
+
+    /// <summary>
+    /// Default category colour of a new configuration row. It is stored in the configuration file,
+    /// so it does not depend on the theme.
+    /// </summary>
+    public static System.Drawing.Color Standardfarbe => BasicColors.TextMuted;
+
     /// <summary>
     /// Sets the style of a SyncFusion button.
     /// </summary>

@@ -1,0 +1,13 @@
+#!/usr/bin/env bash
+# Starts the program under Mono on the Inventor stand-in with the given documents (default: the samples).
+# Usage: bash start.sh [file.iam|file.ipt|file.idw ...]   (the last one is active)
+set -euo pipefail
+files=()
+for f in "$@"; do files+=("$(realpath "$f")"); done
+cd "$(dirname "$0")"
+dotnet build src/IPropertyGrid.csproj -nologo -v q >/dev/null
+out=src/bin/Debug/net48
+[ ${#files[@]} -gt 0 ] || files=("$out/Samples/Zeichnung.idw" "$out/Samples/Baugruppe.iam")
+export MONO_IOMAP=all
+if [ -n "${DISPLAY:-}" ]; then mono "$out/IPropertyGrid.exe" "${files[@]}"
+else xvfb-run -a mono "$out/IPropertyGrid.exe" "${files[@]}"; fi

@@ -1,0 +1,17 @@
+#!/usr/bin/env bash
+# Installs what is missing (Debian packages), restores, builds and runs all tests under Mono and Xvfb.
+set -euo pipefail
+cd "$(dirname "$0")"
+need=()
+command -v mono >/dev/null || need+=(mono-complete)
+command -v xvfb-run >/dev/null || need+=(xvfb)
+command -v xauth >/dev/null || need+=(xauth)
+ls /usr/lib/libgdiplus.so* >/dev/null 2>&1 || ls /usr/lib/*/libgdiplus.so* >/dev/null 2>&1 || need+=(libgdiplus)
+if [ ${#need[@]} -gt 0 ]; then
+  apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq --no-install-recommends "${need[@]}"
+fi
+dotnet build tests/IPropertyGrid.Tests/IPropertyGrid.Tests.csproj -nologo -v q
+runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
+# Settings, the configuration file and the log go to a fresh folder, so a run starts like a first start.
+export XDG_DATA_HOME=$(mktemp -d) XDG_CONFIG_HOME=$(mktemp -d) MONO_IOMAP=all
+xvfb-run -a mono "$runner" tests/IPropertyGrid.Tests/bin/Debug/net48/IPropertyGrid.Tests.dll -parallel none -noshadow

@@ -1,0 +1,106 @@
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using IPropertyGrid;
+
+namespace IPropertyGrid.Tests;
+
+/// <summary>
+/// Starts Form1 on the Inventor stand-in with a fresh copy of the sample documents, the way the
+/// program joins it (Form1(Application), shown, Form1_Shown), and pumps its messages.
+/// </summary>
+public sealed class Host : IDisposable
+{
+    public readonly Inventor.Application App = new Inventor.Application();
+    public readonly string Dir = Path.Combine(Path.GetTempPath(), "ipg-" + Guid.NewGuid().ToString("N"));
+    public Form1 Form;
+
+    public Host(params string[] samples)
+    {
+        CopyDir(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Samples"), Dir);
+        foreach (var s in samples)
+            App.Documents.Open(Path.Combine(Dir, s));
+    }
+
+    public Host Show()
+    {
+        Form = new Form1(App);
+        Form.Show();
+        Pump(() => Grid.Controls.Count > 2);
+        return this;
+    }
+
+    public static void CopyDir(string from, string to)
+    {
+        Directory.CreateDirectory(to);
+        foreach (var f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+        {
+            var target = Path.Combine(to, f.Substring(from.Length + 1));
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(f, target, true);
+        }
+    }
+
+    /// <summary>Pumps messages until the condition holds or the time is up; then a little more.</summary>
+    public static bool Pump(Func<bool> until, int ms = 4000)
+    {
+        var end = DateTime.Now.AddMilliseconds(ms);
+        while (DateTime.Now < end)
+        {
+            System.Windows.Forms.Application.DoEvents();
+            if (until()) { Settle(); return true; }
+            System.Threading.Thread.Sleep(10);
+        }
+        return false;
+    }
+
+    /// <summary>Pumps for a while, so debounced updates and posted calls run.</summary>
+    public static void Settle(int ms = 400)
+    {
+        var end = DateTime.Now.AddMilliseconds(ms);
+        while (DateTime.Now < end) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(10); }
+    }
+
+    public TableLayoutPanel Grid => Form.tlpProps;
+
+    public T Ctl<T>(string name) where T : Control => (T)Form.Controls.Find(name, true).Single();
+
+    public T Field<T>(string name) => (T)typeof(Form1).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Form);
+
+    /// <summary>The value control of the row with this label.</summary>
+    public Control Row(string label)
+    {
+        var lbl = Grid.Controls.OfType<Label>().Single(l => l.Text == label);
+        var pos = Grid.GetPositionFromControl(lbl);
+        return Grid.GetControlFromPosition(2, pos.Row);
+    }
+
+    public Label Label(string label) => Grid.Controls.OfType<Label>().Single(l => l.Text == label);
+
+    public Dictionary<string, string> Values() =>
+        Grid.Controls.OfType<Label>().Where(l => l.Name.StartsWith("lbl_"))
+            .ToDictionary(l => l.Text, l => Row(l.Text).Text);
+
+    public Inventor.Document Doc(string file) => App.Documents.ItemByName[Path.Combine(Dir, file)];
+
+    /// <summary>Runs act on the first open form of type T as soon as it appears (also inside a modal loop).</summary>
+    public static void WhenShown<T>(Action<T> act) where T : Form
+    {
+        var t = new System.Windows.Forms.Timer { Interval = 50 };
+        t.Tick += (s, e) =>
+        {
+            var f = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
+            if (f == null) return;
+            t.Stop(); t.Dispose();
+            act(f);
+        };
+        t.Start();
+    }
+
+    public void Dispose()
+    {
+        if (Form != null && !Form.IsDisposed) { Form.Close(); Form.Dispose(); }
+        foreach (Form f in System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
+        try { Directory.Delete(Dir, true); } catch { }
+    }
+}
