@@ -136,11 +136,14 @@ public class ITPropertyCollectionList : List<ITPropertyCollection>
         return occ.Definition is VirtualComponentDefinition ? null : occ.Definition.Document as Document;
     }
 
-    /// <summary>Darstellung vom Exemplar, wenn eines der Exemplare eine Überschreibung hat, sonst vom Dokument.</summary>
+    /// <summary>
+    /// Darstellung am Exemplar, wenn die Zeile Exemplare betrifft (wie in Inventor: eine in der Baugruppe
+    /// gewählte Darstellung überschreibt die des Exemplars), sonst am Dokument.
+    /// </summary>
     private static ITPropertyCollection Darstellungsquelle(ITPropertyCollection coll)
     {
         if (coll.ITPropertyDisplayDef.DataType == DataTypeEnum.AppearanceProperty
-            && coll.ITProperties.Any(x => x.DocOrOcc is ComponentOccurrence o && o.AppearanceSourceType == AppearanceSourceTypeEnum.kOverrideAppearance))
+            && coll.ITProperties.Any(x => x.DocOrOcc is ComponentOccurrence))
             coll.AppearanceSource = AppearanceSource.Occurrence;
         return coll;
     }

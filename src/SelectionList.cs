@@ -17,10 +17,13 @@ public class SelectionList : List<SelectionListItem>
     /// <summary>Die Liste, die diese Dateiliste gefüllt hat (Grundlage für ITPropertyCollectionList.Find).</summary>
     internal ITPropertyCollectionList CollectionList { get; set; }
 
-    /// <summary>Voller Dokumentname zum angezeigten Namen (null, wenn unbekannt).</summary>
+    /// <summary>
+    /// Voller Dokumentname zum angezeigten Namen; für den Eintrag der Gesamtauswahl der des ersten
+    /// Eintrags (null bei leerer Liste).
+    /// </summary>
     public string GetFullName(string shortName)
     {
-        return this.FirstOrDefault(x => x.ShortName == shortName)?.FullName;
+        return (this.FirstOrDefault(x => x.ShortName == shortName) ?? this.FirstOrDefault())?.FullName;
     }
 }
 

@@ -41,7 +41,7 @@ namespace IPropertyGrid
         {
             Text = "Beim Speichern automatisch synchronisieren", AutoSize = true, Checked = Properties.Settings.Default.AutoSync
         };
-        internal readonly Button btnSync = new Button { Text = "Synchronisieren", AutoSize = true };
+        public readonly Button btnSync = new Button { Text = "Synchronisieren", AutoSize = true };
         private readonly Button btnAbbrechen = new Button { Text = "Abbrechen", AutoSize = true, DialogResult = DialogResult.Cancel };
 
         public frmIPropSync(Inventor.Application invApp, bool showDialog, Inventor._Document document)

@@ -79,7 +79,11 @@ public sealed class Host : IDisposable
 
     public Dictionary<string, string> Values() =>
         Grid.Controls.OfType<Label>().Where(l => l.Name.StartsWith("lbl_"))
-            .ToDictionary(l => l.Text, l => Row(l.Text).Text);
+            .ToDictionary(l => l.Text, l => Text(Row(l.Text)));
+
+    /// <summary>The text the user sees in a value control (the inner text or combo box of a user control).</summary>
+    public static string Text(Control c) => c is TextBox || c is ComboBox || c is DateTimePicker ? c.Text
+        : c.Controls.Cast<Control>().Select(Text).FirstOrDefault(t => t != null);
 
     public Inventor.Document Doc(string file) => App.Documents.ItemByName[Path.Combine(Dir, file)];
 
