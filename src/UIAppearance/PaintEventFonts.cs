@@ -201,12 +201,8 @@ internal static class PaintEventFonts
     {
         lock (_lock)
         {
-            foreach (var font in _fontCache.Values)
-            {
-                // Fonts handed out earlier become disposed here, so controls must fetch fonts
-                // again after a theme change.
-                font?.Dispose();
-            }
+            // Fonts handed out earlier are still in use by controls, so they are not disposed
+            // here (a control measuring a disposed font throws); the collector frees them.
             _fontCache.Clear();
             // Reset together with the cache so no stale base-font key survives invalidation.
             _lastBaseFontKey = null;
