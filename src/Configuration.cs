@@ -79,11 +79,13 @@ namespace IPropertyGrid
             tbl.Rows.Add("Beschreibung", "", false, "", false, true, false, false, true, true, true, true, f);
             tbl.Rows.Add("Revisionsnummer", "", false, "", false, true, false, false, true, true, true, true, f);
             tbl.Rows.Add(TR.T("Material", 20), "", false, "", false, true, false, false, true, true, true, false, f);
+            tbl.Rows.Add(TR.T("Darstellung", 17), "", false, "", false, true, false, false, true, true, true, false, f);
             tbl.Rows.Add(TR.T("Masse", 18), "", false, "", false, true, false, false, true, true, true, false, f);
             tbl.Rows.Add(TR.T("Dateiname", 25), "", true, "", false, true, false, false, true, true, true, true, f);
             tbl.Rows.Add("Oberfläche", TR.T("Text", 107), false, "roh|lackiert|verzinkt|pulverbeschichtet", false, true, false, false, false, true, true, true, f);
             tbl.Rows.Add("Geprüft", TR.T("Ja oder Nein", 110), false, "", false, true, false, false, false, true, true, true, f);
             tbl.Rows.Add("Liefertermin", TR.T("Datum", 108), false, "", false, true, false, false, false, true, true, true, f);
+            tbl.Rows.Add("Position", TR.T("Text", 107), false, "", false, false, true, false, false, true, true, false, f);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             cfgDataSet.WriteXml(path, XmlWriteMode.WriteSchema);
         }

@@ -65,7 +65,38 @@ public sealed class Host : IDisposable
 
     public T Ctl<T>(string name) where T : Control => (T)Form.Controls.Find(name, true).Single();
 
-    public T Field<T>(string name) => (T)typeof(Form1).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Form);
+    public T Field<T>(string name) => Get<T>(Form, name);
+
+    /// <summary>A private field of a form (its controls are fields).</summary>
+    public static T Get<T>(object o, string name) =>
+        (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+
+    /// <summary>Runs a private method of the form (an event handler, as the control would).</summary>
+    public void Call(string method, params object[] args) =>
+        typeof(Form1).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Form, args);
+
+    /// <summary>Types a text into a value control and presses a key, as the user would.</summary>
+    public static void Type(Control c, string text, Keys key = Keys.Enter)
+    {
+        var box = c is TextBox || c is ComboBox ? c : c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(x.Controls.Cast<Control>())).First(x => x is TextBox || x is ComboBox);
+        box.Text = text;
+        typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { new KeyEventArgs(key) });
+    }
+
+    /// <summary>The combo box inside a UcComboBoxXT.</summary>
+    public static ComboBox Combo(Control c) => c.Controls[0].Controls.OfType<ComboBox>().Single();
+
+    /// <summary>Selects occurrences of the active assembly by name, as a click in Inventor does.</summary>
+    public void Select(params string[] names)
+    {
+        var doc = (Inventor.AssemblyDocument)App.ActiveDocument;
+        doc.SelectSet.Clear();
+        foreach (var n in names)
+            doc.SelectSet.Select(doc.ComponentDefinition.Occurrences.Cast<Inventor.ComponentOccurrence>().Single(o => o.Name == n));
+        Pump(() => Ctl<ComboBox>("coboFileList").Text.Contains(names.Length > 1 ? "Gesamte Auswahl" : names[0]));
+    }
+
+    public int Passes => Field<int>("_updateGridSeq");
 
     /// <summary>The value control of the row with this label.</summary>
     public Control Row(string label)
@@ -88,12 +119,12 @@ public sealed class Host : IDisposable
     public Inventor.Document Doc(string file) => App.Documents.ItemByName[Path.Combine(Dir, file)];
 
     /// <summary>Runs act on the first open form of type T as soon as it appears (also inside a modal loop).</summary>
-    public static void WhenShown<T>(Action<T> act) where T : Form
+    public static void WhenShown<T>(Action<T> act, Func<T, bool> match = null) where T : Form
     {
         var t = new System.Windows.Forms.Timer { Interval = 50 };
         t.Tick += (s, e) =>
         {
-            var f = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible);
+            var f = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible && (match == null || match(x)));
             if (f == null) return;
             t.Stop(); t.Dispose();
             act(f);
