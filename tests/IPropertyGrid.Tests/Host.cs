@@ -72,8 +72,7 @@ public sealed class Host : IDisposable
         (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
 
     /// <summary>Runs a private method of the form (an event handler, as the control would).</summary>
-    public void Call(string method, params object[] args) =>
-        typeof(Form1).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Form, args);
+    public void Call(string method, params object[] args) => Invoke(Form, method, args);
 
     /// <summary>Types a text into a value control and presses a key, as the user would.</summary>
     public static void Type(Control c, string text, Keys key = Keys.Enter)
@@ -127,15 +126,26 @@ public sealed class Host : IDisposable
             var f = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(x => x.Visible && (match == null || match(x)));
             if (f == null) return;
             t.Stop(); t.Dispose();
-            act(f);
+            try { act(f); }
+            catch (Exception x) { DialogError = x; f.Close(); }
         };
         t.Start();
     }
+
+    /// <summary>An exception from an action on a dialog; Dispose rethrows it, so the test fails.</summary>
+    public static Exception DialogError;
+
+    /// <summary>Runs a private method (an event handler) of a form, as its control would.</summary>
+    public static object Invoke(object form, string method, params object[] args) =>
+        form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, args);
 
     public void Dispose()
     {
         if (Form != null && !Form.IsDisposed) { Form.Close(); Form.Dispose(); }
         foreach (Form f in System.Windows.Forms.Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
         try { Directory.Delete(Dir, true); } catch { }
+        var x = DialogError;
+        DialogError = null;
+        if (x != null) throw new Exception("Fehler im Dialog", x);
     }
 }
