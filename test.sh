@@ -14,4 +14,10 @@ dotnet build tests/IPropertyGrid.Tests/IPropertyGrid.Tests.csproj -nologo -v q
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
 # Settings, the configuration file and the log go to a fresh folder, so a run starts like a first start.
 export XDG_DATA_HOME=$(mktemp -d) XDG_CONFIG_HOME=$(mktemp -d) MONO_IOMAP=all
-xvfb-run -a mono "$runner" tests/IPropertyGrid.Tests/bin/Debug/net48/IPropertyGrid.Tests.dll -parallel none -noshadow
+log=$(mktemp)
+rc=0
+timeout 1800 xvfb-run -a mono "$runner" tests/IPropertyGrid.Tests/bin/Debug/net48/IPropertyGrid.Tests.dll -parallel none -noshadow | tee "$log" || rc=$?
+# The runner's summary as the plain closing line "N passed, N failed".
+sed -n 's/.*Total: \([0-9]*\), Errors: \([0-9]*\), Failed: \([0-9]*\), Skipped: \([0-9]*\).*/\1 \2 \3 \4/p' "$log" | tail -1 |
+  { read -r t e f s && echo "$((t - e - f - s)) passed, $((e + f)) failed, $s skipped"; }
+exit $rc
