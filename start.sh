@@ -8,6 +8,7 @@ cd "$(dirname "$0")"
 dotnet build src/IPropertyGrid.csproj -nologo -v q >/dev/null
 out=src/bin/Debug/net48
 [ ${#files[@]} -gt 0 ] || files=("$out/Samples/Zeichnung.idw" "$out/Samples/Baugruppe.iam")
-export MONO_IOMAP=all
+# Without an input method, Mono's X11 keyboard crashes on non-ASCII keys (ä, ö, ü, ß).
+export MONO_IOMAP=all XMODIFIERS=@im=none
 if [ -n "${DISPLAY:-}" ]; then mono "$out/IPropertyGrid.exe" "${files[@]}"
 else xvfb-run -a mono "$out/IPropertyGrid.exe" "${files[@]}"; fi

@@ -237,8 +237,9 @@ namespace IPropertyGrid
             var itFNPF = new ListViewItem(TR.T("Dateipfad&Name", 27)); // * Filepath&Name
             itFNPF.SubItems.Add("");
             listviewVerfügbare.Items.Add(itFNPF);
-            // Available entries are matched against the grid by visible name text.
-            foreach (ListViewItem lvi in listviewVerfügbare.Items)
+            // Available entries are matched against the grid by visible name text. A copy of the
+            // items is walked, since Remove changes the collection.
+            foreach (ListViewItem lvi in listviewVerfügbare.Items.Cast<ListViewItem>().ToList())
             {
                 foreach (DataGridViewRow r in dataGridView1.Rows)
                 {

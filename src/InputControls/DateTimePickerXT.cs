@@ -57,7 +57,8 @@ public class DateTimePickerXT
         {
             if (e.KeyCode == Keys.Enter && changed) { e.SuppressKeyPress = true; Raise(); }
         };
-        dtp.Leave += (s, e) => { if (changed) Raise(); };
+        // Nach dem Fokuswechsel melden: der Neuaufbau entsorgt die Felder samt dem angeklickten Control.
+        dtp.Leave += (s, e) => { if (changed) dtp.BeginInvoke(new Action(() => { if (changed && !dtp.IsDisposed) Raise(); })); };
         return dtp;
     }
 

@@ -7,8 +7,8 @@ namespace IPropertyGrid.InputControls;
 
 /// <summary>
 /// Textfeld für den Wert einer Zeile (Text, Anzahl, URL, Datei und Pfad, Masse, angeforderte Eingaben).
-/// Zeigt den gemeinsamen Wert oder "verschieden". Enter oder Verlassen mit geändertem Text übernimmt,
-/// Escape stellt den alten Wert wieder her.
+/// Zeigt den gemeinsamen Wert oder "verschieden". Enter oder Verlassen mit geändertem Text übernimmt
+/// (Verlassen in ein anderes Textfeld nicht), Escape stellt den alten Wert wieder her.
 /// </summary>
 public class UcValueInput : UserControl
 {
@@ -42,7 +42,7 @@ public class UcValueInput : UserControl
 
         textBox.TextChanged += (s, e) => { if (!filling) IsInEditMode = textBox.Text != oldValue; };
         textBox.KeyDown += TextBox_KeyDown;
-        textBox.Leave += (s, e) => { if (IsInEditMode) Confirm(); };
+        textBox.Leave += TextBox_Leave;
         textBox.MouseEnter += (s, e) => MyUcValueOnMouseEnter?.Invoke(this);
         textBox.MouseLeave += (s, e) => MyUcValueOnMouseLeave?.Invoke(this);
         MouseEnter += (s, e) => MyUcValueOnMouseEnter?.Invoke(this);
@@ -91,6 +91,23 @@ public class UcValueInput : UserControl
             filling = false;
             IsInEditMode = false;
         }
+    }
+
+    /// <summary>
+    /// Verlassen übernimmt, außer der Fokus geht in ein anderes Textfeld: dann bleibt die Eingabe
+    /// offen und Form1 bietet sie beim Bestätigen des anderen Felds mit an. Die Übernahme läuft
+    /// nach dem Fokuswechsel, weil der Neuaufbau die Felder und das angeklickte Control entsorgt.
+    /// </summary>
+    private void TextBox_Leave(object sender, EventArgs e)
+    {
+        if (!IsInEditMode)
+            return;
+        BeginInvoke(new Action(() =>
+        {
+            var aktiv = FindForm()?.ActiveControl;
+            if (IsInEditMode && !IsDisposed && !(aktiv is UcValueInput || aktiv?.Parent is UcValueInput))
+                Confirm();
+        }));
     }
 
     private void Confirm()

@@ -24,7 +24,8 @@ namespace Inventor
             Size = new Size(420, 560);
             StartPosition = FormStartPosition.Manual;
             var area = Screen.PrimaryScreen.WorkingArea;
-            Location = new Point(area.Right - Width, area.Top);
+            // Rechts neben Form1; Dialoge des Programms öffnen 100/100 vom Inventor-Fenster entfernt.
+            Location = new Point(area.Left + 420, area.Top);
 
             var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 1 };
             foreach (var (title, box, percent) in new[] { ("Dokumente", lbDocuments, 25f), ("Exemplare / Ansichten", lbItems, 45f), ("Ausgeführte Befehle", lbCommands, 30f) })

@@ -105,6 +105,13 @@ namespace Syncfusion.Windows.Forms
                     if (i == 0) form.AcceptButton = b;
                     if (escCancelsWithLast && i == captions.Length - 1) form.CancelButton = b;
                 }
+                // Über dem Besitzer zentriert, aber ganz auf dem Bildschirm
+                form.Shown += (s, e) =>
+                {
+                    var area = Screen.FromControl(form).WorkingArea;
+                    form.Left = Math.Max(area.Left, Math.Min(form.Left, area.Right - form.Width));
+                    form.Top = Math.Max(area.Top, Math.Min(form.Top, area.Bottom - form.Height));
+                };
                 form.ShowDialog(owner);
             }
             return chosen;

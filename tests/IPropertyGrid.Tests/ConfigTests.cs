@@ -33,6 +33,10 @@ public class ConfigTests
             var grid = Host.Get<DataGridView>(dlg, "dataGridView1");
             Assert.Equal(13, grid.Columns.Count);
             Assert.Equal("Farbe", grid.Columns[12].Name);
+            var verfügbar = Host.Get<ListView>(dlg, "listviewVerfügbare").Items.Cast<ListViewItem>().Select(i => i.Text);
+            Assert.DoesNotContain("Beschreibung", verfügbar);
+            Assert.DoesNotContain("Dateiname", verfügbar);
+            Assert.Contains("Autor", verfügbar);
             var row = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == "Beschreibung");
             grid.ClearSelection();
             row.Selected = true;
