@@ -11,9 +11,10 @@ if [ ${#need[@]} -gt 0 ]; then
   apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq --no-install-recommends "${need[@]}"
 fi
 dotnet build tests/IPropertyGrid.Tests/IPropertyGrid.Tests.csproj -nologo -v q
-runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe)
+packages=$(dotnet nuget locals global-packages -l | sed 's/^[^:]*: *//')
+runner="$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 # Settings, the configuration file and the log go to a fresh folder, so a run starts like a first start.
-export XDG_DATA_HOME=$(mktemp -d) XDG_CONFIG_HOME=$(mktemp -d) MONO_IOMAP=all
+export XDG_DATA_HOME=$(mktemp -d) XDG_CONFIG_HOME=$(mktemp -d) MONO_IOMAP=all XMODIFIERS=@im=none
 log=$(mktemp)
 rc=0
 timeout 1800 xvfb-run -a mono "$runner" tests/IPropertyGrid.Tests/bin/Debug/net48/IPropertyGrid.Tests.dll -parallel none -noshadow | tee "$log" || rc=$?
