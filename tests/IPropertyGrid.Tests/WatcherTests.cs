@@ -19,20 +19,20 @@ public class WatcherTests
         asm.SelectSet.Select(occs[1]);
         asm.SelectSet.Select(occs[2]);
         asm.SelectSet.Select(occs[3]);
-        Host.Settle(800);
+        Host.Pump(() => h.Passes > vorher);
         Assert.Equal(vorher + 1, h.Passes);
         Assert.StartsWith("- Gesamte Auswahl (3)", h.Ctl<ComboBox>("coboFileList").Text);
 
         vorher = h.Passes;
         h.Doc("Zeichnung.idw").Activate();
-        Host.Settle(800);
+        Host.Pump(() => h.Passes > vorher);
         Assert.Equal(vorher + 1, h.Passes);
         Assert.Equal("Welle.ipt", h.Ctl<ComboBox>("coboFileList").Text);
 
         h.Doc("Welle.ipt").PropertySets["Design Tracking Properties"]["Description"].Value = "Neu";
         vorher = h.Passes;
         h.App.TransactionManager.UndoTransaction();
-        Host.Settle(800);
+        Host.Pump(() => h.Passes > vorher);
         Assert.Equal(vorher + 1, h.Passes);
         Assert.Equal("Antriebswelle", h.Values()["Beschreibung"]);
     }
