@@ -163,6 +163,8 @@ namespace IPropertyGrid
                 { TR.T("Dateiname", 25), DataTypeEnum.FilenameProperty },
                 { TR.T("Dateipfad", 26), DataTypeEnum.DirectoryProperty },
                 { TR.T("Dateipfad&Name", 27), DataTypeEnum.FullFilenameProperty },
+                // Die Web-Adresse aus Inventors Registerkarte Projekt ist ein Link.
+                { "WEB-Link", DataTypeEnum.URLProperty },
             };
             foreach (DataRow row in dt.Rows)
             {
