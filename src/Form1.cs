@@ -476,6 +476,10 @@ namespace IPropertyGrid
             UpdateControlAppearance();
 
             invAppEvents = invApp.ApplicationEvents;
+            // Übersetzungen vor der Konfiguration laden: die Vorgabe wird beim ersten Start in der
+            // Sprache des Programms angelegt.
+            InitialzeTranslation();
+
             // Combobox mit verfügbaren Konfigurationsdateien füllen + Standard-
             // konfiguration aktivieren.
 
@@ -510,8 +514,6 @@ namespace IPropertyGrid
             }
             // Iso-Sprache Setzen
             Configuration.Iso = invApp.LanguageCode.Replace('_', '-');
-
-            InitialzeTranslation();
 
             // MouseEnterWatcher starten
             OnMouseEnterWatcher(Controls);
@@ -1363,7 +1365,9 @@ namespace IPropertyGrid
                     coboFileList.Items.Clear();
                     foreach (SelectionListItem item in selectionList)
                     {
-                        coboFileList.Items.Add(item.ShortName);
+                        // Mehrere Exemplare einer Datei: ein Eintrag für die Datei
+                        if (!coboFileList.Items.Contains(item.ShortName))
+                            coboFileList.Items.Add(item.ShortName);
                     }
                     coboFileList.Tag = new object[] { selectionList, collList };
                     // Bei Mehrfachauswahl Eintrag für die Gesamtauswahl hinzufügen

@@ -79,7 +79,10 @@ public class ITPropertyCollectionList : List<ITPropertyCollection>
         set => Properties.Settings.Default.MasseeigenschaftZuletztAN = value;
     }
 
-    /// <summary>Ein Eintrag der Dateiliste je Dokument bzw. Exemplar.</summary>
+    /// <summary>
+    /// Ein Eintrag der Dateiliste je Dokument bzw. Exemplar, benannt nach seiner Datei (eine virtuelle
+    /// Komponente nach ihrem Namen): mehrere Exemplare einer Datei stehen unter einem Namen.
+    /// </summary>
     public void FillFileList(Inventor.Application app, SelectionList selectionList, bool fromDrawing)
     {
         // fromDrawing ist schon in die Quellen eingegangen (Zeichnung oder Modell der Erstansicht).
@@ -90,7 +93,7 @@ public class ITPropertyCollectionList : List<ITPropertyCollection>
             if (quelle is ComponentOccurrence occ)
             {
                 var doc = DokumentVon(occ);
-                selectionList.Add(new SelectionListItem(app, occ, occ.Name, doc?.FullDocumentName ?? occ.Name));
+                selectionList.Add(new SelectionListItem(app, occ, doc != null ? DateiName(doc.FullFileName) : occ.Name, doc?.FullDocumentName ?? occ.Name));
             }
             else if (quelle is Document doc)
             {

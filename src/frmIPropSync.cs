@@ -100,8 +100,8 @@ namespace IPropertyGrid
         /// <summary>Beim Speichern: alle Abweichungen ohne Rückfrage übernehmen.</summary>
         public bool DoAutoSync { set => _doAutoSync = value; }
 
-        /// <summary>Wahl "Beim Speichern automatisch synchronisieren" (speichert Form1).</summary>
-        public bool AutoSyncSelected => cbAutoSync.Checked;
+        /// <summary>Wahl "Beim Speichern automatisch synchronisieren" (speichert Form1); nach Abbrechen die bisherige Einstellung.</summary>
+        public bool AutoSyncSelected => DialogResult == DialogResult.OK ? cbAutoSync.Checked : Properties.Settings.Default.AutoSync;
 
         /// <summary>
         /// Sammelt die Eigenschaften der Standard-Sätze und die benutzerdefinierten des Modells, deren

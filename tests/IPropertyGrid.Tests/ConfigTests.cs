@@ -127,6 +127,31 @@ public class ConfigTests
     }
 
     [Fact]
+    public void Erster_Start_auf_Englisch_legt_die_Vorgabe_englisch_mit_den_Arten_ihrer_Zeilen_an()
+    {
+        var kultur = System.Threading.Thread.CurrentThread.CurrentUICulture;
+        File.Delete(Configuration.CfgPathLocalized);
+        // Wie beim ersten Start des Programms sind noch keine Übersetzungen geladen.
+        ITTranslate2026_Net10.LocalizationManager.Instance.Load("", "en");
+        System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("en-US");
+        try
+        {
+            using var h = new Host("Welle.ipt").Show();
+            Assert.Equal(new[] { "Default" }, h.Ctl<ComboBox>("coboiPropKonfig").Items.Cast<string>());
+            Assert.Equal(h.Doc("Welle.ipt").FullFileName, h.Label("Filename").Tag);
+            Assert.Contains("Stahl", Host.Combo(h.Row("Material")).Items.Cast<string>());
+            Assert.Contains("verzinkt", Host.Combo(h.Row("Oberfläche")).Items.Cast<string>());
+        }
+        finally
+        {
+            System.Threading.Thread.CurrentThread.CurrentUICulture = kultur;
+            File.Delete(Configuration.CfgPathLocalized);
+            Settings.Default.iPropConfig = "Vorgabe";
+            Settings.Default.Save();
+        }
+    }
+
+    [Fact]
     public void Dunkles_und_helles_Thema_geben_dem_Fenster_ihre_Farben()
     {
         using var h = new Host("Welle.ipt").Show();

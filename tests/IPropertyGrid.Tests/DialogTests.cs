@@ -62,6 +62,11 @@ public class DialogTests
         Host.WhenShown<frmIPropSync>(f => f.btnSync.PerformClick());
         h.Call("btnSync_Click", null, EventArgs.Empty);
         Assert.Equal("W-1001", h.App.ActiveDocument.PropertySets["Design Tracking Properties"]["Part Number"].Value);
+
+        // Abbrechen behält die bisherige Einstellung, auch wenn die Auswahl angehakt wurde
+        Host.WhenShown<frmIPropSync>(f => { Host.Get<CheckBox>(f, "cbAutoSync").Checked = true; Host.Get<Button>(f, "btnAbbrechen").PerformClick(); });
+        h.Call("btnSync_Click", null, EventArgs.Empty);
+        Assert.False(Settings.Default.AutoSync);
     }
 
     [Fact]

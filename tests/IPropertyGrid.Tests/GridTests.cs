@@ -24,7 +24,7 @@ public class GridTests
         using var h = new Host("Baugruppe.iam").Show();
         h.Select("Welle:1", "Lager:1");
         var liste = h.Ctl<ComboBox>("coboFileList");
-        Assert.Equal(new[] { "- Gesamte Auswahl (2) -", "Welle:1", "Lager:1" }, liste.Items.Cast<string>());
+        Assert.Equal(new[] { "- Gesamte Auswahl (2) -", "Welle.ipt", "Lager.ipt" }, liste.Items.Cast<string>());
         Assert.Equal("verschieden", h.Values()["Bauteilnummer"]);
         Assert.Equal("Stahl", h.Values()["Material"]);
 
@@ -32,6 +32,10 @@ public class GridTests
         Host.Settle();
         Assert.Equal("L-6204", h.Values()["Bauteilnummer"]);
         Assert.Equal("Lager.ipt", h.Form.Text);
+
+        // Zwei Exemplare einer Datei: ein Eintrag für die Datei
+        h.Select("Welle:1", "Welle:2");
+        Assert.Equal(new[] { "- Gesamte Auswahl (2) -", "Welle.ipt" }, liste.Items.Cast<string>());
     }
 
     [Fact]

@@ -92,7 +92,7 @@ public sealed class Host : IDisposable
         doc.SelectSet.Clear();
         foreach (var n in names)
             doc.SelectSet.Select(doc.ComponentDefinition.Occurrences.Cast<Inventor.ComponentOccurrence>().Single(o => o.Name == n));
-        Pump(() => Ctl<ComboBox>("coboFileList").Text.Contains(names.Length > 1 ? "Gesamte Auswahl" : names[0]));
+        Pump(() => Ctl<ComboBox>("coboFileList").Text.Contains(names.Length > 1 ? "Gesamte Auswahl" : names[0].Split(':')[0]));
     }
 
     public int Passes => Field<int>("_updateGridSeq");
