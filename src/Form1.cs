@@ -2908,26 +2908,35 @@ namespace IPropertyGrid
                 && label.Tag is string path
                 && !string.IsNullOrEmpty(path))
             {
-                if (Directory.Exists(path))
+                // A link that can't be opened (no shell to open it) leaves the program running; the
+                // error goes to the log.
+                try
                 {
-                    // Path is a folder
-                    Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
-                }
-                else if (System.IO.File.Exists(path))
-                {
-                    // Path is a file: select it in Windows Explorer
-                    string arguments = $"/e, /select, \"{path}\"";
-                    Process.Start(new ProcessStartInfo
+                    if (Directory.Exists(path))
                     {
-                        FileName = "explorer.exe",
-                        Arguments = arguments,
-                        UseShellExecute = true
-                    });
+                        // Path is a folder
+                        Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
+                    }
+                    else if (System.IO.File.Exists(path))
+                    {
+                        // Path is a file: select it in Windows Explorer
+                        string arguments = $"/e, /select, \"{path}\"";
+                        Process.Start(new ProcessStartInfo
+                        {
+                            FileName = "explorer.exe",
+                            Arguments = arguments,
+                            UseShellExecute = true
+                        });
+                    }
+                    else if (Uri.TryCreate(path, UriKind.Absolute, out Uri uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps))
+                    {
+                        // Path is a URL
+                        Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
+                    }
                 }
-                else if (Uri.TryCreate(path, UriKind.Absolute, out Uri uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps))
+                catch (Win32Exception ex)
                 {
-                    // Path is a URL
-                    Process.Start(new ProcessStartInfo(path) { UseShellExecute = true });
+                    Logger.WriteLine($"LblPropName_Click: {path} nicht geöffnet: {ex.Message}");
                 }
             }
         }

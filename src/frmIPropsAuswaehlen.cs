@@ -90,8 +90,10 @@ namespace IPropertyGrid
 
             VerfügbareAuflisten();
 
-            // Column 7 (Eindeutig) is read-only in the grid. dataGridView1_CellClick toggles it
-            // only after the Exemplar check.
+            // Columns 5 to 7 (Datei, Exemplar, Eindeutig) are read-only in the grid, so one click
+            // toggles once: dataGridView1_CellClick toggles them, Eindeutig only after the Exemplar check.
+            dataGridView1.Columns[5].ReadOnly = true;
+            dataGridView1.Columns[6].ReadOnly = true;
             dataGridView1.Columns[7].ReadOnly = true;
             dataGridView1.Columns[8].Visible = false;
 
@@ -693,6 +695,11 @@ namespace IPropertyGrid
                 }
                 else if (e.ColumnIndex == 5)
                 {
+                    // Darstellung's Datei cell ignores clicks.
+                    if ((string)dt.Rows[e.RowIndex][0] == TR.T("Darstellung", 17)) // * Darstellung
+                    {
+                        return;
+                    }
                     bool b;
                     // DBNull counts as unchecked before the toggle.
                     if (!(dt.Rows[e.RowIndex][5] is System.DBNull))
@@ -708,8 +715,8 @@ namespace IPropertyGrid
                 else if (e.ColumnIndex == 6)    // Exemplar
                 {
                     var sEntry = (string)dt.Rows[e.RowIndex][0];
-                    // Read-only Exemplar cells, such as Darstellung's, ignore clicks.
-                    if (dataGridView1.Rows[e.RowIndex].Cells[6].ReadOnly)
+                    // Darstellung's Exemplar cell ignores clicks.
+                    if (sEntry == TR.T("Darstellung", 17)) // * Darstellung
                     {
                         return;
                     }
@@ -926,7 +933,9 @@ namespace IPropertyGrid
                 int columnIndex = dataGridView1.SelectedCells[0].OwningColumn.Index;
                 // Remove/InsertAt drops the grid selection, so the same column in the moved row is
                 // reselected.
-                dataGridView1.Rows[rowIndex + 1].Cells[columnIndex].Selected = true;
+                dataGridView1.ClearSelection();
+                dataGridView1.CurrentCell = dataGridView1.Rows[rowIndex + 1].Cells[columnIndex];
+                dataGridView1.Rows[rowIndex + 1].Selected = true;
 
                 // The grid rebuilds the moved row, so the per-cell read-only locks of Darstellung
                 // are set again.
@@ -968,7 +977,9 @@ namespace IPropertyGrid
 
                 // Selektion verlorengegangen durch Lösch-/Einfüge-Aktion! -> wiederherstellen
                 int columnIndex = dataGridView1.SelectedCells[0].OwningColumn.Index;
-                dataGridView1.Rows[rowIndex - 1].Cells[columnIndex].Selected = true;
+                dataGridView1.ClearSelection();
+                dataGridView1.CurrentCell = dataGridView1.Rows[rowIndex - 1].Cells[columnIndex];
+                dataGridView1.Rows[rowIndex - 1].Selected = true;
 
                 // This reapplies the Darstellung locks after rebuilding, as in btnNachUnten_Click.
                 if (eigName == TR.T("Darstellung", 17)) // * Darstellung

@@ -71,6 +71,24 @@ public class ConfigTests
             var dt = (DataTable)grid.DataSource;
             int Zeile(string name) => grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == name).Index;
             void Klick(int col, int row) => Host.Invoke(dlg, "dataGridView1_CellClick", null, new DataGridViewCellEventArgs(col, row));
+            // Ein Mausklick wie vom Benutzer: auch die eigene Umschaltung des Grids läuft
+            void Maus(int col, int row)
+            {
+                var r = grid.GetCellDisplayRectangle(col, row, false);
+                var a = new MouseEventArgs(MouseButtons.Left, 1, r.X + r.Width / 2, r.Y + r.Height / 2, 0);
+                foreach (var m in new[] { "OnMouseMove", "OnMouseDown", "OnMouseUp", "OnClick", "OnMouseClick" })
+                    typeof(DataGridView).GetMethod(m, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(grid, new object[] { a });
+                Host.Settle(100);
+            }
+            // Ein Klick schaltet einmal um, auch nachdem das Grid die Zelle verlassen hat; Darstellung bleibt
+            Maus(6, Zeile("Revisionsnummer"));
+            Maus(5, Zeile("Beschreibung"));
+            Maus(5, Zeile("Darstellung"));
+            Maus(6, Zeile("Darstellung"));
+            Assert.True((bool)dt.Rows[Zeile("Revisionsnummer")][6]);
+            Assert.False((bool)dt.Rows[Zeile("Beschreibung")][5]);
+            Assert.False((bool)dt.Rows[Zeile("Darstellung")][5]);
+            Assert.False((bool)dt.Rows[Zeile("Darstellung")][6]);
 
             string hinweis = null;
             Host.WhenShown<Form>(box => { hinweis = box.Text; box.Close(); }, f => !(f is frmIPropsAuswählen) && !(f is Form1));
@@ -84,6 +102,8 @@ public class ConfigTests
             grid.Rows[Zeile("Beschreibung")].Selected = true;
             Host.Invoke(dlg, "btnNachOben_Click", null, EventArgs.Empty);
             Assert.Equal(0, Zeile("Beschreibung"));
+            Host.Invoke(dlg, "btnEntfernen_Click", null, EventArgs.Empty);
+            Assert.DoesNotContain(grid.Rows.Cast<DataGridViewRow>(), r => (string)r.Cells[0].Value == "Beschreibung");
 
             dt.Rows[0]["Farbe"] = 0xFF8000;
             dt.Rows[1]["Farbe"] = System.Drawing.Color.FromArgb(255, 128, 0).ToArgb();

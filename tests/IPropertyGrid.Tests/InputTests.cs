@@ -59,6 +59,10 @@ public class InputTests
         Assert.Equal(h.Doc("Welle.ipt").FullFileName, lbl.Tag);
         Assert.Equal(Cursors.Hand, lbl.Cursor);
         Assert.True(lbl.Font.Underline);
+
+        // Ohne Shell, die die Datei zeigt, bleibt das Programm offen und der Fehler steht im Protokoll.
+        h.Call("LblPropName_Click", lbl, EventArgs.Empty);
+        Assert.Contains("LblPropName_Click", System.IO.File.ReadAllText(IPropertyGrid.MISC.Logger.LogFile));
     }
 
     [Fact]
