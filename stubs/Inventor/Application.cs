@@ -75,6 +75,10 @@ namespace Inventor
         public int MainFrameHWND => Host == null || Host.IsDisposed ? 0 : (int)Host.Handle.ToInt64();
         public string Caption => Host?.Text ?? "Autodesk Inventor";
 
+        /// <summary>Sichtbarkeit oder aktive Ansichtsdarstellung geändert (Inventor zeigt das im Grafikfenster; hier das Host-Fenster).</summary>
+        internal event Action DisplayChanged;
+        internal void OnDisplayChanged() => DisplayChanged?.Invoke();
+
         /// <summary>Aktiviert doc (oder keines) mit OnDeactivateDocument für das alte und OnActivateDocument für das neue.</summary>
         internal void Activate(Document doc)
         {

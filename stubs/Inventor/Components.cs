@@ -166,7 +166,11 @@ namespace Inventor
         public bool Visible
         {
             get => !ActiveRepresentation.Hidden.Contains(Native);
-            set { if (value) ActiveRepresentation.Hidden.Remove(Native); else ActiveRepresentation.Hidden.Add(Native); }
+            set
+            {
+                if (value) ActiveRepresentation.Hidden.Remove(Native); else ActiveRepresentation.Hidden.Add(Native);
+                Native.Assembly.App.OnDisplayChanged();
+            }
         }
 
         private DesignViewRepresentation ActiveRepresentation =>
@@ -257,7 +261,12 @@ namespace Inventor
             DesignViewRepresentations.Add("Standard");
         }
         public DesignViewRepresentations DesignViewRepresentations { get; }
-        public DesignViewRepresentation ActiveDesignViewRepresentation { get; internal set; }
+        public DesignViewRepresentation ActiveDesignViewRepresentation
+        {
+            get => active;
+            internal set { active = value; Definition.Doc.App.OnDisplayChanged(); }
+        }
+        private DesignViewRepresentation active;
     }
 
     public class DesignViewRepresentations : ComList<DesignViewRepresentation>
@@ -292,8 +301,8 @@ namespace Inventor
 
         public string Name { get; }
         public bool Locked { get; set; }
-        public void HideAll() => Hidden.UnionWith(manager.Definition.Occurrences);
-        public void ShowAll() => Hidden.Clear();
+        public void HideAll() { Hidden.UnionWith(manager.Definition.Occurrences); manager.Definition.Doc.App.OnDisplayChanged(); }
+        public void ShowAll() { Hidden.Clear(); manager.Definition.Doc.App.OnDisplayChanged(); }
         public void Activate() => manager.ActiveDesignViewRepresentation = this;
     }
 }

@@ -39,7 +39,7 @@ namespace Inventor
             void AddButton(string text, Action click)
             {
                 var button = new Button { Text = text, AutoSize = true };
-                button.Click += (s, e) => click();
+                button.Click += (s, e) => { button.Focus(); click(); };
                 buttons.Controls.Add(button);
             }
             AddButton("Speichern", () => app.CommandManager.ControlDefinitions["AppFileSaveCmd"].Execute());
@@ -50,14 +50,23 @@ namespace Inventor
             Controls.Add(table);
             Controls.Add(buttons);
 
+            // Wie ein Klick in Inventor nimmt ein Klick in die Listen oder auf die Knöpfe Form1 den Tastaturfokus,
+            // vor der Aktion: Form1 behält beim Neuaufbau nur die Zeile, die den Fokus hat.
+            lbDocuments.MouseDown += (s, e) => lbDocuments.Focus();
+            lbItems.MouseDown += (s, e) => lbItems.Focus();
             lbDocuments.SelectedIndexChanged += (s, e) =>
             {
-                if (!filling && lbDocuments.SelectedIndex >= 0) documents[lbDocuments.SelectedIndex].Activate();
+                if (filling || lbDocuments.SelectedIndex < 0) return;
+                lbDocuments.Focus();
+                documents[lbDocuments.SelectedIndex].Activate();
             };
             lbItems.SelectedIndexChanged += (s, e) =>
             {
-                if (!filling) app.ActiveDocument?.SelectSet.Set(lbItems.SelectedIndices.Cast<int>().Select(i => items[i]).ToList());
+                if (filling) return;
+                lbItems.Focus();
+                app.ActiveDocument?.SelectSet.Set(lbItems.SelectedIndices.Cast<int>().Select(i => items[i]).ToList());
             };
+            app.DisplayChanged += Fill;
             app.ApplicationEvents.OnActivateDocument += DocumentActivated;
             app.ApplicationEvents.OnApplicationOptionChange += OptionChanged;
             app.AssemblyEvents.OnOccurrenceChange += OccurrenceChanged;
@@ -111,9 +120,10 @@ namespace Inventor
         }
 
         private static object Label(object item) =>
-            item is ComponentOccurrence o ? o.Name + (o.Suppressed ? " (unterdrückt)" : "")
+            item is ComponentOccurrence o ? o.Name + (o.Suppressed ? " (unterdrückt)" : "") + (o.Visible ? "" : " (ausgeblendet)")
             : item is DrawingView v ? v.Name + " (" + ((Document)v.ReferencedDocumentDescriptor.ReferencedDocument).DisplayName + ")"
-            : ((Document)((ComponentDefinition)item).Document).DisplayName + " (Baugruppe)";
+            : ((Document)((ComponentDefinition)item).Document).DisplayName + " (Baugruppe, Ansichtsdarstellung "
+                + ((AssemblyComponentDefinition)item).RepresentationsManager.ActiveDesignViewRepresentation.Name + ")";
 
         private void ShowSelection()
         {
