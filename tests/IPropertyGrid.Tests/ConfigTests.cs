@@ -165,9 +165,7 @@ public class ConfigTests
         finally
         {
             System.Threading.Thread.CurrentThread.CurrentUICulture = kultur;
-            File.Delete(Configuration.CfgPathLocalized);
-            Settings.Default.iPropConfig = "Vorgabe";
-            Settings.Default.Save();
+            DialogTests.VorgabeWiederherstellen();
         }
     }
 

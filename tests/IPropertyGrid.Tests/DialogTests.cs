@@ -20,7 +20,7 @@ public class DialogTests
         Host.Settle();
     }
 
-    private static void VorgabeWiederherstellen()
+    internal static void VorgabeWiederherstellen()
     {
         File.Delete(Configuration.CfgPathLocalized);
         Settings.Default.iPropConfig = "Vorgabe";
