@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using CommonTools;
 using System.Runtime.InteropServices;
 using ITTranslate2026_Net10;
+using IPropertyGrid.MISC;
 using IPropertyGrid.UIAppearance;
 using LicenceApiClient;
 using MessageBoxAdv = Syncfusion.Windows.Forms.MessageBoxAdv;
@@ -373,7 +374,15 @@ namespace IPropertyGrid
         private void lblCalsaTorLink_Click(object? sender, EventArgs e)
         {
             string url = @"https://calsator.example/dokumentation/ipropertybrowser/";
-            Process.Start(new ProcessStartInfo { FileName = url, UseShellExecute = true });
+            // Ohne Shell, die die Seite öffnet, bleibt der Dialog offen; der Fehler geht ins Protokoll.
+            try
+            {
+                Process.Start(new ProcessStartInfo { FileName = url, UseShellExecute = true });
+            }
+            catch (Win32Exception ex)
+            {
+                Logger.WriteLine($"lblCalsaTorLink_Click: {url} nicht geöffnet: {ex.Message}");
+            }
         }
 
         private void btnIPropNeu_Click(object? sender, EventArgs e)

@@ -28,6 +28,12 @@ public class ConfigTests
         using var h = new Host("Welle.ipt").Show();
         Host.WhenShown<frmIPropsAuswählen>(dlg =>
         {
+            // Ohne Shell, die die Hilfeseite öffnet, bleibt der Dialog offen und der Fehler steht im Protokoll.
+            var link = Host.Get<LinkLabel>(dlg, "lblCalsaTorLink");
+            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(link, new object[] { EventArgs.Empty });
+            Host.Settle();
+            Assert.True(dlg.Visible);
+            Assert.Contains("lblCalsaTorLink_Click", File.ReadAllText(IPropertyGrid.MISC.Logger.LogFile));
             Host.Get<TextBox>(dlg, "tbNeueKonfig").Text = "Kurz";
             Host.Invoke(dlg, "btnNeueKonfigÜbernehmen_Click", null, EventArgs.Empty);
             var grid = Host.Get<DataGridView>(dlg, "dataGridView1");
