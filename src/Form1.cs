@@ -534,7 +534,7 @@ namespace IPropertyGrid
 
                 Invalidate(true); // Rekursiv alle Kinder aktualisieren
             }
-            HandlingCode = HandlingCodeEnum.kEventHandled;
+            HandlingCode = HandlingCodeEnum.kEventNotHandled;
         }
         private void ToggleIAMButtons(bool bValue)
         {
@@ -1853,7 +1853,6 @@ namespace IPropertyGrid
                     foreach (string del in itemList)
                     {
                         items2.Remove(del);
-                        list.RemoveAll(pair => pair.items.Contains(del));
                     }
 
                     // Ist der aktive Modellzustand der einzelnen Exemplare verschieden?
@@ -3046,9 +3045,10 @@ namespace IPropertyGrid
                     {
                         UpdateValues(iTPropertyCollection, value);
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-                        // verschluckt jeglichen Fehler!
+                        // Der Fehler wird gemeldet, damit der Wert nicht als geschrieben gilt.
+                        Syncfusion.Windows.Forms.MessageBoxAdv.Show(this, ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }));
 
@@ -3085,6 +3085,7 @@ namespace IPropertyGrid
             // Inventor-Auswahl merken, um sie nach dem Schreiben wiederherzustellen.
             var currTr = invApp.TransientObjects.CreateObjectCollection();
             invApp.ActiveDocument.SelectSet.CopySelectedOccurrencesTo(currTr);
+            var fehler = new List<string>();
 
             var iPDef = iTPropertyCollection?.ITPropertyDisplayDef;
             if (iTPropertyCollection != null && iPDef != null)
@@ -3127,16 +3128,19 @@ namespace IPropertyGrid
                                         // value before the write.
                                         nameValMap.DocOrOcc = occ.Definition.Document;
                                         selectionListItem.Update(nameValMap, addValue, updateSettings, out err);
+                                        if (err.Length > 0) fehler.Add($"{selectionListItem.ShortName}: {err}");
                                     }
                                     else if (appearanceSource == ITPropertyDef.AppearanceSource.Occurrence && occ == selectionListItem.DocOrOcc)
                                     {
                                         nameValMap.DocOrOcc = occ;
                                         selectionListItem.Update(nameValMap, addValue, updateSettings, out err);
+                                        if (err.Length > 0) fehler.Add($"{selectionListItem.ShortName}: {err}");
                                     }
                                 }
                                 else if (nameValMap.DocOrOcc == selectionListItem.DocOrOcc)
                                 {
                                     selectionListItem.Update(nameValMap, addValue, updateSettings, out err);
+                                    if (err.Length > 0) fehler.Add($"{selectionListItem.ShortName}: {err}");
                                 }
                             }
                         }
@@ -3151,6 +3155,10 @@ namespace IPropertyGrid
 
             if (redisplayGrid)
                 UpdateGrid("Values Updated");
+
+            // Nicht geschriebene Werte melden
+            if (fehler.Count > 0)
+                Syncfusion.Windows.Forms.MessageBoxAdv.Show(this, string.Join("\r\n", fehler), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>
@@ -3279,6 +3287,7 @@ namespace IPropertyGrid
 
                     Properties.Settings.Default.AutoSync = frm.AutoSyncSelected;
                     Properties.Settings.Default.Save();
+                    frm.Dispose();
                 }
             }
         }

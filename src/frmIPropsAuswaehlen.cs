@@ -265,7 +265,8 @@ namespace IPropertyGrid
             if (m.Msg == WM_NCHITTEST)
             {
                 // Bestimme die Position des Mauszeigers relativ zur Form
-                Point screenPoint = new Point((int)m.LParam & 0xFFFF, (int)m.LParam >> 16 & 0xFFFF);
+                // Die Koordinaten sind vorzeichenbehaftet (Monitore links von oder über dem Hauptmonitor).
+                Point screenPoint = new Point((short)((long)m.LParam & 0xFFFF), (short)((long)m.LParam >> 16 & 0xFFFF));
                 Point clientPoint = PointToClient(screenPoint);
 
                 // Definiere die Größe der Ränder (hier 5 Pixel breit)
@@ -566,9 +567,9 @@ namespace IPropertyGrid
 
         private void btnLöschen_Click(object? sender, EventArgs e)
         {
-            // Only items at sorted positions above 29 can be deleted. The list view sorts
-            // ascending, so the index is the position in sorted order, not in insertion order.
-            if (listviewVerfügbare.SelectedItems.Count > 0 && listviewVerfügbare.SelectedIndices[0] > 29)
+            // Only user-defined items can be deleted: btnEntfernen_Click marks them with IstSystem
+            // false in the Tag. The system entries of VerfügbareAuflisten have no Tag.
+            if (listviewVerfügbare.SelectedItems.Count > 0 && listviewVerfügbare.SelectedItems[0].Tag is false)
             {
                 listviewVerfügbare.SelectedItems[0].Remove();
             }
@@ -578,9 +579,9 @@ namespace IPropertyGrid
         {
             if (listviewVerfügbare.SelectedItems.Count == 1)
             {
-                // This uses the same index threshold as btnLöschen_Click, so the button state
-                // matches what a click would do.
-                if (listviewVerfügbare.SelectedIndices[0] > 29)
+                // This uses the same test as btnLöschen_Click, so the button state matches what a
+                // click would do.
+                if (listviewVerfügbare.SelectedItems[0].Tag is false)
                 {
                     btnLöschen.Enabled = true;
                 }
@@ -836,8 +837,9 @@ namespace IPropertyGrid
                     s[5] = eigTyp.Length == 0;
                     s[6] = false;
                     s[7] = false;
-                    // Entries moved over from the available list are flagged as system properties.
-                    s[8] = true;
+                    // Entries moved over from the available list are flagged as system properties,
+                    // except user-defined ones that btnEntfernen_Click marked with IstSystem false.
+                    s[8] = selItem.Tag is not false;
                     s[9] = true;
                     s[10] = true;
                     s[11] = true;
@@ -889,7 +891,7 @@ namespace IPropertyGrid
             {
                 // The selected grid row index is used directly as the DataTable row index.
                 var dr = ((DataTable)dataGridView1.DataSource).Rows[dataGridView1.SelectedRows[0].Index];
-                var lvi = new ListViewItem((string)dr[0]);
+                var lvi = new ListViewItem((string)dr[0]) { Tag = dr["IstSystem"] };
                 // The values list is kept in the Tag so a later re-add restores it.
                 lvi.SubItems.Add((string)dr[1]).Tag = dr[TR.T("Werte", 412)]; // * Werte
                 listviewVerfügbare.Items.Add(lvi);
@@ -1169,9 +1171,10 @@ namespace IPropertyGrid
                     // The property name becomes the primary key. DataTable throws if the loaded
                     // rows hold duplicate names.
                     dt.PrimaryKey = new DataColumn[] { dt.Columns[0] };
+                    // The grid shows the selected table even when it has no rows.
+                    dataGridView1.DataSource = dt;
                     if (dt.Rows.Count > 0)
                     {
-                        dataGridView1.DataSource = dt;
                         foreach (DataRow row in dt.Rows)
                         {
                             if (dt.Columns.Contains("IstSystem"))
@@ -1197,8 +1200,7 @@ namespace IPropertyGrid
                             }
                         }
                     }
-                    // Formatting runs even when the table has no rows, but the grid then keeps its
-                    // previous DataSource.
+                    // Formatting runs even when the table has no rows.
                     DataGridView1Formatieren();
                 }
             }
@@ -1318,7 +1320,7 @@ namespace IPropertyGrid
             if (DateTime.TryParse(sReturn, out DateTime ipAddress))
             {
                 var sMessage = TR.T("Für \"iProperty-Browser 2026\" ist ein Update verfügbar. Jetzt herunterladen?", 1037);    // * Für "iProperty-Browser 2026" ist ein Update verfügbar. Jetzt herunterladen?
-                var sTooltip = TR.T("Verfügbares Update für CalsaTor iProperty-Browser 2026 herunterladen.", 1037);
+                var sTooltip = TR.T("Verfügbares Update für CalsaTor iProperty-Browser 2026 herunterladen.", 1036);
                 var fileInfo = new FileInfo(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 UpdateManager.CheckForUpdate(null, "iPropertyBrowser2026", _version, sMessage, sTooltip, out string sNewVersion, out bool isNoNewUpdateFound);
                 // A message is shown only when no update exists. UpdateManager handles the case

@@ -277,6 +277,7 @@ namespace IPropertyGrid.UIAppearance
                 // Reset color tracking
                 _lastTextDisabledColor = null;
                 _lastTextNormalColor = null;
+                _lastTextWarningColor = null;
                 _lastTextHighlightedColor = null;
                 _lastBackgrDisabledColor = null;
                 _lastBackgrNormalColor = null;
@@ -294,6 +295,9 @@ namespace IPropertyGrid.UIAppearance
 
             _brushTextNormal?.Dispose();
             _brushTextNormal = null;
+
+            _brushTextWarning?.Dispose();
+            _brushTextWarning = null;
 
             _brushTextHighlighted?.Dispose();
             _brushTextHighlighted = null;

@@ -238,7 +238,7 @@ internal static class PaintEventFonts
         // font for the same key.
         lock (_lock)
         {
-            // Generate cache key from font name + size + style
+            // Generate cache key from font name + size + unit + character set + style
             string cacheKey = GenerateCacheKey(baseFont, fontStyle);
 
             // Return cached font if available
@@ -298,7 +298,7 @@ internal static class PaintEventFonts
     }
 
     /// <summary>
-    /// Generates a unique cache key from font name, size, and style.
+    /// Generates a unique cache key from font name, size, unit, character set and style.
     /// This ensures different font styles are cached separately.
     /// </summary>
     /// <param name="baseFont">The base font.</param>
@@ -306,9 +306,9 @@ internal static class PaintEventFonts
     /// <returns>A string key for cache lookups.</returns>
     private static string GenerateCacheKey(Font baseFont, FontStyle fontStyle)
     {
-        // The key holds family name, size and style but not unit or character set, so two base
-        // fonts differing only in those share one cached font. Example: "Segoe UI-9-Bold".
-        return $"{baseFont.FontFamily.Name}-{baseFont.Size}-{fontStyle}";
+        // The key holds family name, size, unit, character set and style, so base fonts that
+        // differ only in unit or character set get their own cached font. Example: "Segoe UI-9-Point-1-Bold".
+        return $"{baseFont.FontFamily.Name}-{baseFont.Size}-{baseFont.Unit}-{baseFont.GdiCharSet}-{fontStyle}";
     }
 
     // ═══════════════════════════════════════════════════════════════

@@ -35,6 +35,13 @@ public class SlipTests
         zustand.SelectedItem = "Kurz";
         Host.Settle();
         Assert.Equal("Kurz", ((ComponentOccurrence)h.App.ActiveDocument.SelectSet[1]).ActiveModelState);
+
+        // Ein Exemplar mit einem weiteren Zustand bleibt in der Mehrfachauswahl und wird umgeschaltet
+        h.Select("Welle:2", "Lager:1");
+        Assert.Equal("verschieden", zustand.Text);
+        zustand.SelectedItem = "[Primär]";
+        Host.Settle();
+        Assert.Equal("[Primär]", ((ComponentOccurrence)h.App.ActiveDocument.SelectSet[1]).ActiveModelState);
     }
 
     [Fact]
