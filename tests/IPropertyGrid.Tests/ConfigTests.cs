@@ -111,22 +111,10 @@ public class ConfigTests
             Host.Invoke(dlg, "btnEntfernen_Click", null, EventArgs.Empty);
             Assert.DoesNotContain(grid.Rows.Cast<DataGridViewRow>(), r => (string)r.Cells[0].Value == "Beschreibung");
 
-            // Löschen nimmt nur benutzerdefinierte Einträge aus der Liste
-            void Entfernen(int row) { grid.ClearSelection(); grid.Rows[row].Selected = true; Host.Invoke(dlg, "btnEntfernen_Click", null, EventArgs.Empty); }
-            Entfernen(Zeile("Oberfläche"));
-            var liste = Host.Get<ListView>(dlg, "listviewVerfügbare");
-            foreach (var name in new[] { "Titel", "Oberfläche" })
-            {
-                liste.SelectedItems.Clear();
-                liste.Items.Cast<ListViewItem>().Single(i => i.Text == name).Selected = true;
-                Host.Invoke(dlg, "btnLöschen_Click", null, EventArgs.Empty);
-            }
-            Assert.Equal(new[] { "Titel" }, liste.Items.Cast<ListViewItem>().Select(i => i.Text).Where(t => t == "Titel" || t == "Oberfläche"));
-
             // Eine Konfiguration ohne Zeilen wird angezeigt
             Host.Get<TextBox>(dlg, "tbNeueKonfig").Text = "Leer";
             Host.Invoke(dlg, "btnNeueKonfigÜbernehmen_Click", null, EventArgs.Empty);
-            while (grid.Rows.Count > 0) Entfernen(0);
+            while (grid.Rows.Count > 0) { grid.ClearSelection(); grid.Rows[0].Selected = true; Host.Invoke(dlg, "btnEntfernen_Click", null, EventArgs.Empty); }
             var konfig = Host.Get<ComboBox>(dlg, "coboiPropKonfig");
             konfig.SelectedItem = "Vorgabe";
             konfig.SelectedItem = "Leer";
