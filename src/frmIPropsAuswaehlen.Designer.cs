@@ -31,9 +31,9 @@ namespace IPropertyGrid
             EigenschaftName = new System.Windows.Forms.DataGridViewTextBoxColumn();
             Datentyp = new System.Windows.Forms.DataGridViewTextBoxColumn();
             NurLesen = new System.Windows.Forms.DataGridViewCheckBoxColumn();
-            Column1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            Werte = new System.Windows.Forms.DataGridViewTextBoxColumn();
             Fix = new System.Windows.Forms.DataGridViewCheckBoxColumn();
-            Werte = new System.Windows.Forms.DataGridViewCheckBoxColumn();
+            Datei = new System.Windows.Forms.DataGridViewCheckBoxColumn();
             Exemplar = new System.Windows.Forms.DataGridViewCheckBoxColumn();
             Eindeutig = new System.Windows.Forms.DataGridViewCheckBoxColumn();
             IPT = new System.Windows.Forms.DataGridViewCheckBoxColumn();
@@ -247,7 +247,7 @@ namespace IPropertyGrid
             dataGridView1.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             dataGridView1.BackgroundColor = System.Drawing.SystemColors.Window;
             dataGridView1.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            dataGridView1.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { EigenschaftName, Datentyp, NurLesen, Column1, Fix, Werte, Exemplar, Eindeutig, IPT, IAM, IDWDWG, KatFarbe });
+            dataGridView1.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { EigenschaftName, Datentyp, NurLesen, Werte, Fix, Datei, Exemplar, Eindeutig, IPT, IAM, IDWDWG, KatFarbe });
             dataGridView1.Location = new System.Drawing.Point(487, 75);
             dataGridView1.MultiSelect = false;
             dataGridView1.Name = "dataGridView1";
@@ -278,10 +278,10 @@ namespace IPropertyGrid
             NurLesen.Name = "NurLesen";
             NurLesen.Width = 60;
             // 
-            // Column1
+            // Werte
             // 
-            Column1.HeaderText = "Werte";
-            Column1.Name = "Column1";
+            Werte.HeaderText = "Werte";
+            Werte.Name = "Werte";
             // 
             // Fix
             // 
@@ -289,13 +289,13 @@ namespace IPropertyGrid
             Fix.Name = "Fix";
             Fix.Width = 35;
             // 
-            // Werte
+            // Datei
             // 
-            Werte.HeaderText = "Datei";
-            Werte.Name = "Werte";
-            Werte.Resizable = System.Windows.Forms.DataGridViewTriState.True;
-            Werte.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Automatic;
-            Werte.Width = 60;
+            Datei.HeaderText = "Datei";
+            Datei.Name = "Datei";
+            Datei.Resizable = System.Windows.Forms.DataGridViewTriState.True;
+            Datei.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Automatic;
+            Datei.Width = 60;
             // 
             // Exemplar
             // 
@@ -944,7 +944,7 @@ namespace IPropertyGrid
             Text = " vom xxxxxxxx)";
             HelpButtonClicked += frmIPropsAuswählen_HelpButtonClicked;
             FormClosing += frmIPropsAuswählen_FormClosing;
-            Load += Form1_Load;
+            Load += frmIPropsAuswählen_Load;
             HelpRequested += frmIPropsAuswählen_HelpRequested;
             ((System.ComponentModel.ISupportInitialize)dataGridView1).EndInit();
             panelHeader.ResumeLayout(false);
@@ -1032,9 +1032,9 @@ namespace IPropertyGrid
         private System.Windows.Forms.DataGridViewTextBoxColumn EigenschaftName;
         private System.Windows.Forms.DataGridViewTextBoxColumn Datentyp;
         private System.Windows.Forms.DataGridViewCheckBoxColumn NurLesen;
-        private System.Windows.Forms.DataGridViewTextBoxColumn Column1;
+        private System.Windows.Forms.DataGridViewTextBoxColumn Werte;
         private System.Windows.Forms.DataGridViewCheckBoxColumn Fix;
-        private System.Windows.Forms.DataGridViewCheckBoxColumn Werte;
+        private System.Windows.Forms.DataGridViewCheckBoxColumn Datei;
         private System.Windows.Forms.DataGridViewCheckBoxColumn Exemplar;
         private System.Windows.Forms.DataGridViewCheckBoxColumn Eindeutig;
         private System.Windows.Forms.DataGridViewCheckBoxColumn IPT;

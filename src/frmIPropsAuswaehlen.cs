@@ -53,9 +53,9 @@ namespace IPropertyGrid
             EigenschaftName.HeaderText = TR.T("Eigenschaft Name", 409); // * Property name
             Datentyp.HeaderText = TR.T("Datentyp", 410);     // * Data type
             NurLesen.HeaderText = TR.T("NurLesen", 411);     // * Read only
-            Column1.HeaderText = TR.T("Werte", 412);         // * Values
+            Werte.HeaderText = TR.T("Werte", 412);          // * Values
             Fix.HeaderText = TR.T("Fix", 413);               // * Fix
-            Werte.HeaderText = TR.T("Datei", 16);           // * File
+            Datei.HeaderText = TR.T("Datei", 16);           // * File
             Exemplar.HeaderText = TR.T("Exemplar", 15);     // * Instance
             Eindeutig.HeaderText = TR.T("Eindeutig", 414);   // * Unique
             cbAngeforderteEingabenAnzeigen.Text = TR.T("Bei Zeichnung \"angeforderte Eingaben\" anzeigen.", 415); // * Show 'required inputs' when drawing.
@@ -82,7 +82,7 @@ namespace IPropertyGrid
             this.Text = labelHeader.Text + "(" + label5.Text + ")";
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void frmIPropsAuswählen_Load(object sender, EventArgs e)
         {
             cbMitEingabetasteWeiter.Checked = true;
             // The configuration must be loaded before VerfügbareAuflisten, which removes entries
@@ -125,7 +125,7 @@ namespace IPropertyGrid
 
             // The CalsaTor parts list can be chosen only if its command is registered in Inventor.
             // Otherwise the setting is forced to false and the option is disabled.
-            if (_app.CommandManager.ControlDefinitions.Cast<Inventor.ControlDefinition>().Any(@as => @as.InternalName == "IT2025_STUCKLISTE"))
+            if (_app.CommandManager.ControlDefinitions.Cast<Inventor.ControlDefinition>().Any(cd => cd.InternalName == "IT2025_STUCKLISTE"))
             {
                 rbInventorStuckl.Checked = !Properties.Settings.Default.CalsaTorStuecklVerwenden;
                 rbCalsaTorStuckl.Checked = Properties.Settings.Default.CalsaTorStuecklVerwenden;
@@ -225,12 +225,12 @@ namespace IPropertyGrid
             var itMat = new ListViewItem(TR.T("Material", 20));   // * Material
             itMat.SubItems.Add("");
             listviewVerfügbare.Items.Add(itMat);
-            var itMasse = new ListViewItem(TR.T("Darstellung", 17));   // * Appearance
+            var itDarstellung = new ListViewItem(TR.T("Darstellung", 17));   // * Appearance
+            itDarstellung.SubItems.Add("");
+            listviewVerfügbare.Items.Add(itDarstellung);
+            var itMasse = new ListViewItem(TR.T("Masse", 18));   // * Mass
             itMasse.SubItems.Add("");
             listviewVerfügbare.Items.Add(itMasse);
-            var itMassen = new ListViewItem(TR.T("Masse", 18));   // * Mass
-            itMassen.SubItems.Add("");
-            listviewVerfügbare.Items.Add(itMassen);
             var itFN = new ListViewItem(TR.T("Dateiname", 25));     // * Filename
             itFN.SubItems.Add("");
             listviewVerfügbare.Items.Add(itFN);
@@ -397,9 +397,8 @@ namespace IPropertyGrid
                     // same name.
                     if (((string)row.Cells[0].Value).ToUpper() == frm.InputText.ToUpper())
                     {
-                        var str = frm.InputText;
                         MessageBoxAdv.Show(this,
-                        TR.T("Es gibt bereits ein iProperty mit dem Namen \"{frm}\".", 425, str),    // * There is already an iProperty with the name \"{frm}\".
+                        TR.T("Es gibt bereits ein iProperty mit dem Namen \"{frm}\".", 425, frm.InputText),    // * There is already an iProperty with the name \"{frm}\".
                         Text,
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Information);
@@ -523,8 +522,6 @@ namespace IPropertyGrid
 
             foreach (DataGridViewColumn spalte in dataGridView1.Columns)
             {     // Sortieren nach benutzern soll nicht möglich sein!
-                // User sorting is disabled because row order is the display order and is changed
-                // with the up/down buttons.
                 spalte.SortMode = DataGridViewColumnSortMode.NotSortable;
             }
 
@@ -608,23 +605,20 @@ namespace IPropertyGrid
             // paints normally.
             if (colKat == null || e.ColumnIndex != colKat.Index) return;
 
-            // 1) Let the grid paint the border only
+            // The grid paints only the border.
             e.Paint(e.ClipBounds, DataGridViewPaintParts.Border);
 
-            // 2) Get selected color
             var col = Configuration.GetRowColor(e.RowIndex);
 
-            // 3) Fill inside the cell (keep your 1px margin)
             var r = Rectangle.Inflate(e.CellBounds, -1, -1);
             // The fill is inset by 1 pixel so the grid border stays visible.
             using (var b = new SolidBrush(col))
                 e.Graphics.FillRectangle(b, r);
 
-            // 4) Minimal visual cue: dropdown hint
+            // A small triangle hints at the colour picker.
             DrawDropdownHint(e.Graphics, e.CellBounds, col);
 
-            // 5) Optional selection overlay
-            if (((e.State & DataGridViewElementStates.Selected) != 0))
+            if ((e.State & DataGridViewElementStates.Selected) != 0)
             {
                 // A translucent highlight (alpha 60) keeps selected rows recognisable without
                 // hiding the colour.
@@ -808,17 +802,9 @@ namespace IPropertyGrid
                     var selItem = listviewVerfügbare.SelectedItems[0];
                     string eigName = selItem.Text;
                     string eigTyp = selItem.SubItems[1].Text;
-                    string? eigWert;
                     // The values list travels in the subitem Tag, which btnEntfernen_Click sets. A
                     // blank or missing Tag means the values are entered by hand.
-                    if (selItem.SubItems[1].Tag is string)
-                    {
-                        eigWert = (string)selItem.SubItems[1].Tag;
-                    }
-                    else
-                    {
-                        eigWert = null;
-                    }
+                    string? eigWert = selItem.SubItems[1].Tag as string;
                     object[] s = new object[13];
                     s[0] = eigName;
                     s[1] = eigTyp;
@@ -921,7 +907,6 @@ namespace IPropertyGrid
                 var eigName = (string)dataGridView1.SelectedCells[0].OwningRow.Cells[0].Value;
                 int anzZeilen = dataGridView1.Rows.Count;
                 var rowIndex = dataGridView1.SelectedCells[0].OwningRow.Index;
-                // The last row cannot move down, so the move stops early.
                 if (rowIndex == anzZeilen - 1)
                 {
                     // Letzte Zeile kann nicht weiter runter verschoben werden
@@ -942,8 +927,6 @@ namespace IPropertyGrid
 
                 // Selektion verlorengegangen durch Lösch-/Einfüge-Aktion! -> wiederherstellen
                 int columnIndex = dataGridView1.SelectedCells[0].OwningColumn.Index;
-                // Remove/InsertAt drops the grid selection, so the same column in the moved row is
-                // reselected.
                 dataGridView1.ClearSelection();
                 dataGridView1.CurrentCell = dataGridView1.Rows[rowIndex + 1].Cells[columnIndex];
                 dataGridView1.Rows[rowIndex + 1].Selected = true;
@@ -967,9 +950,7 @@ namespace IPropertyGrid
             try
             {
                 var eigName = (string)dataGridView1.SelectedCells[0].OwningRow.Cells[0].Value;
-                int anzZeilen = dataGridView1.Rows.Count;
                 var rowIndex = dataGridView1.SelectedCells[0].OwningRow.Index;
-                // The first row cannot move up.
                 if (rowIndex == 0)
                 {
                     // Erste Zeile kann nicht weiter hoch verschoben werden
@@ -1187,7 +1168,7 @@ namespace IPropertyGrid
                                     // A name that maps to either a dialog label or an internal
                                     // iProperty name counts as a system property. Anything else is
                                     // user-defined.
-                                    if (!string.IsNullOrEmpty(PropertiesIO.GetDialogLabelFromInternalName(propName, out bool isSystemProp)) ||
+                                    if (!string.IsNullOrEmpty(PropertiesIO.GetDialogLabelFromInternalName(propName, out _)) ||
                                             !string.IsNullOrEmpty(PropertiesIO.GetInternalIpropName(propName)))
                                     {
                                         row["IstSystem"] = true;    // System-Eigenschaft anstatt benutzer-definiert.
@@ -1280,7 +1261,7 @@ namespace IPropertyGrid
         private void tbNeueKonfig_KeyUp(object? sender, KeyEventArgs e)
         {
             // Enter confirms and Escape hides the input panel.
-            if (e.KeyCode == Keys.Enter || e.KeyCode == Keys.Return)
+            if (e.KeyCode == Keys.Enter)
             {
                 btnNeueKonfigÜbernehmen.PerformClick();
             }
@@ -1317,11 +1298,10 @@ namespace IPropertyGrid
             // of the JSON string are stripped first. The call waits synchronously on the UI
             // thread.
             var sReturn = WebApiClient.Ping().GetAwaiter().GetResult().Replace("\"", "");
-            if (DateTime.TryParse(sReturn, out DateTime ipAddress))
+            if (DateTime.TryParse(sReturn, out _))
             {
                 var sMessage = TR.T("Für \"iProperty-Browser 2026\" ist ein Update verfügbar. Jetzt herunterladen?", 1037);    // * Für "iProperty-Browser 2026" ist ein Update verfügbar. Jetzt herunterladen?
                 var sTooltip = TR.T("Verfügbares Update für CalsaTor iProperty-Browser 2026 herunterladen.", 1036);
-                var fileInfo = new FileInfo(System.Reflection.Assembly.GetExecutingAssembly().Location);
                 UpdateManager.CheckForUpdate(null, "iPropertyBrowser2026", _version, sMessage, sTooltip, out string sNewVersion, out bool isNoNewUpdateFound);
                 // A message is shown only when no update exists. UpdateManager handles the case
                 // where one is found.
