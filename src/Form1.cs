@@ -478,7 +478,7 @@ namespace IPropertyGrid
             invAppEvents = invApp.ApplicationEvents;
             // Übersetzungen vor der Konfiguration laden: die Vorgabe wird beim ersten Start in der
             // Sprache des Programms angelegt.
-            InitialzeTranslation();
+            InitializeTranslation();
 
             // Combobox mit verfügbaren Konfigurationsdateien füllen + Standard-
             // konfiguration aktivieren.
@@ -516,7 +516,7 @@ namespace IPropertyGrid
             Configuration.Iso = invApp.LanguageCode.Replace('_', '-');
 
             // MouseEnterWatcher starten
-            OnMouseEnterWatcher(Controls);
+            AttachMouseEnterWatcher(Controls);
         }
         /// <summary>
         /// When the theme changes, colours and images are taken from the new theme and all child
@@ -536,9 +536,9 @@ namespace IPropertyGrid
             }
             HandlingCode = HandlingCodeEnum.kEventNotHandled;
         }
-        private void ToggleIAMButtons(bool bValue)
+        private void EnableIAMButtons(bool enabled)
         {
-            flpIAM.Enabled = bValue;
+            flpIAM.Enabled = enabled;
         }
         private void UpdateControlAppearance()
         {
@@ -672,7 +672,7 @@ namespace IPropertyGrid
         }
 
 
-        public void InitialzeTranslation()
+        public void InitializeTranslation()
         {
             // Eigenen Localizer für die Syncfusion-Controls zuweisen
             LocalizationProvider.Provider = new SfControlsLocalizer();
@@ -688,14 +688,14 @@ namespace IPropertyGrid
         /// MouseEnterWatcher durchläuft rekursiv die Controls und bindet MouseEnter an Control_MouseEnter.
         /// </summary>
         /// <param name="controlCollection"></param>
-        private void OnMouseEnterWatcher(Control.ControlCollection controlCollection)
+        private void AttachMouseEnterWatcher(Control.ControlCollection controlCollection)
         {
             foreach (Control c in controlCollection)
             {
                 c.MouseEnter += Control_MouseEnter;
                 if (c.Controls != null)
                 {
-                    OnMouseEnterWatcher(c.Controls);
+                    AttachMouseEnterWatcher(c.Controls);
                 }
             }
         }
@@ -1086,10 +1086,10 @@ namespace IPropertyGrid
                 {
                     if (_saveOffen.Count == 0)
                     {
-                        DocumentTypeEnum dtt;
+                        DocumentTypeEnum docType;
                         try
                         {
-                            dtt = DocumentObject.DocumentType;
+                            docType = DocumentObject.DocumentType;
                         }
                         catch (Exception ex)
                         {
@@ -1098,9 +1098,9 @@ namespace IPropertyGrid
                         }
 
                         // keine Baugruppe, keine Sperre
-                        if (dtt != DocumentTypeEnum.kAssemblyDocumentObject)
+                        if (docType != DocumentTypeEnum.kAssemblyDocumentObject)
                         {
-                            Logger.WriteLine($"SaveDoc kBefore \"{name}\" ({dtt}) - keine Baugruppe, keine Sperre");
+                            Logger.WriteLine($"SaveDoc kBefore \"{name}\" ({docType}) - keine Baugruppe, keine Sperre");
                             return;
                         }
 
@@ -1201,7 +1201,7 @@ namespace IPropertyGrid
             if (!_updateRunning) return false;
             int n = _eventGeneration - _passGeneration;
             if (n == 0 && !_updateDirty) return false;
-            Logger.WriteLine($"#{_currentPassId} VERALTET nach {stelle}: {n} Ereignis(se), dirty={_updateDirty} -> Abbruch, Nachlauf folgt");
+            Logger.WriteLine($"#{_currentPassId} VERALTET nach {stelle}: {n} Ereignis(se), dirty={_updateDirty} -> LogAbbruch, Nachlauf folgt");
             _updateDirty = true;
             // A reason already set by a deferred UpdateGrid call is kept, because it says more in
             // the log than "Veraltet".
@@ -1275,19 +1275,19 @@ namespace IPropertyGrid
                     {
                         // The activation event is raised by hand, so that SelectSetWatcher also
                         // sets up the document that was already active at start.
-                        SelectSetWatcher.AppEvents_OnActivateDocument(invAppActiveDoc, EventTimingEnum.kAfter, null, out HandlingCodeEnum handlingCode);
+                        SelectSetWatcher.AppEvents_OnActivateDocument(invAppActiveDoc, EventTimingEnum.kAfter, null, out _);
                     }
                 }
 
                 // As long as firstTime is true, every pass stops here, even after the first-time
                 // setup above.
-                if (firstTime == true)
+                if (firstTime)
                 {
                     Logger.WriteLine($"#{passId} UpdateGrid ABBRUCH (firstTime)");
                     return;
                 }
 
-                if (SelectSetWatcher.SuppressUpdate == true)
+                if (SelectSetWatcher.SuppressUpdate)
                 {
                     Logger.WriteLine($"#{passId} UpdateGrid ABBRUCH (SuppressUpdate)");
                     return;
@@ -1302,10 +1302,10 @@ namespace IPropertyGrid
 
                 // Prüfen, ob ein ausgewähltes bzw. das bearbeitete Dokument noch nie gespeichert wurde.
                 bool initialSaveRequired = false;
-                var assy = invAppActiveDoc.SelectSet.FilterOccurrences(true);
-                if (assy.Count > 0)
+                var partOccs = invAppActiveDoc.SelectSet.FilterOccurrences(true);
+                if (partOccs.Count > 0)
                 {
-                    foreach (ComponentOccurrence pOcc in assy)
+                    foreach (ComponentOccurrence pOcc in partOccs)
                     {
                         if (pOcc.Definition is VirtualComponentDefinition)
                         {
@@ -1407,10 +1407,6 @@ namespace IPropertyGrid
                 {
                     Logger.WriteLine($"#{passId} GRID LEER: Dateiliste leer");
                 }
-                // The return is only there to run the finally block. That block restores
-                // _currentPassId and the depth and queues a follow-up pass if one was requested
-                // meanwhile.
-                return; // finally stellt _updateGridDepth wieder her
             }
             catch (Exception ex)
             {
@@ -1448,12 +1444,12 @@ namespace IPropertyGrid
         {
             if (invApp.ActiveDocumentType == DocumentTypeEnum.kPartDocumentObject) // Bauteil aktiv
             {
-                ToggleIAMButtons(false);
+                EnableIAMButtons(false);
                 flpIDWDWG.Enabled = false;
             }
             else if (invApp.ActiveDocumentType == DocumentTypeEnum.kAssemblyDocumentObject) // Baugruppe aktiv
             {
-                ToggleIAMButtons(true);
+                EnableIAMButtons(true);
                 flpIDWDWG.Enabled = false;
 
                 // Auswahlpriorität anzeigen
@@ -1474,23 +1470,23 @@ namespace IPropertyGrid
 
                     if (assyCompDef.ActiveOccurrence is ComponentOccurrence activeOcc && activeOcc.DefinitionDocumentType == DocumentTypeEnum.kPartDocumentObject)
                     {
-                        ToggleIAMButtons(false);
+                        EnableIAMButtons(false);
                     }
                 }
             }
             else if (invApp.ActiveDocumentType == DocumentTypeEnum.kDrawingDocumentObject) // Zeichnung aktiv
             {
-                ToggleIAMButtons(false);
+                EnableIAMButtons(false);
                 flpIDWDWG.Enabled = true;
             }
             else
             {
-                ToggleIAMButtons(false);
+                EnableIAMButtons(false);
                 flpIDWDWG.Enabled = false;
             }
         }
 
-        private void Abbruch(string grund)
+        private void LogAbbruch(string grund)
         {
             Logger.WriteLine($"#{_currentPassId} CoboFileList ABBRUCH ({grund}), " +
                   $"SelectedIndex={coboFileList.SelectedIndex}");
@@ -1499,26 +1495,26 @@ namespace IPropertyGrid
         // Das hier wird bei jeder Auswahländerung im ComboBox ausgeführt
         private void CoboFileList_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (selectionByCode == true)
+            if (selectionByCode)
             {
-                Abbruch("selectionByCode");
+                LogAbbruch("selectionByCode");
                 return; // kein OnChange, wenn’s nur durch Code passiert
             }
-            if (updateByCode == true)
+            if (updateByCode)
             {
-                Abbruch("updateByCode");
+                LogAbbruch("updateByCode");
                 return; // Kein OnChange, wenn Aktualisierung der Anzeige
             }
             
             if (coboFileList.SelectedIndex < 0 || coboFileList.SelectedItem == null)
             {
-                Abbruch("keine Auswahl");
+                LogAbbruch("keine Auswahl");
                 return; // Das Event sollte nur behandelt werden, wenn ein tatsächlicher selectedItem-Wert vorhanden ist.
                         // Index = -1 wird z. B. gesetzt, wenn die ComboBox geleert wird, bevor sie neu befüllt wird.
             }
             if (displayDefList == null)
             {
-                Abbruch("displayDefList == null");
+                LogAbbruch("displayDefList == null");
                 MessageBox.Show("displayDefList == null");
                 return;
             }
@@ -1526,7 +1522,7 @@ namespace IPropertyGrid
             ParseCoboFileListTag(out var selectionList, out var collectionList);
             if (selectionList == null || collectionList == null)
             {
-                Abbruch("Tag: selectionList=" + (selectionList == null ? "null" : "ok") +
+                LogAbbruch("Tag: selectionList=" + (selectionList == null ? "null" : "ok") +
                               ", collectionList=" + (collectionList == null ? "null" : "ok"));
                 return;
             }
@@ -1548,13 +1544,13 @@ namespace IPropertyGrid
                 string shortName = coboFileList.SelectedItem.ToString() ?? string.Empty;
                 if (shortName == string.Empty)
                 {
-                    Abbruch("shortName leer");
+                    LogAbbruch("shortName leer");
                     return;
                 }
                 string fullName = selectionList.GetFullName(shortName) ?? string.Empty;
                 if (fullName == string.Empty)
                 {
-                    Abbruch("GetFullName('" + shortName + "') leer");
+                    LogAbbruch("GetFullName('" + shortName + "') leer");
                     return;
                 }
                 fileCollectionList = ITPropertyCollectionList.Find(fullName, selectionList, displayDefList, rbIPropsFromDrawing.Checked, out string titleText);
@@ -1563,7 +1559,7 @@ namespace IPropertyGrid
 
             if (fileCollectionList == null)
             {
-                Abbruch("filteredList == null, Titel=\"" + this.Text + "\"");
+                LogAbbruch("filteredList == null, Titel=\"" + this.Text + "\"");
                 return;
             }
 
@@ -1597,7 +1593,7 @@ namespace IPropertyGrid
 
         private void CoboActiveModelState_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (selectionByCode == true)
+            if (selectionByCode)
             {
                 return; // kein OnChange, wenn’s nur durch Code passiert
             }
@@ -1609,12 +1605,12 @@ namespace IPropertyGrid
             }
 
             // Inventor-Auswahlsatz merken, um ihn nachher wiederherzustellen.
-            var currTr = invApp.TransientObjects.CreateObjectCollection();
+            var currSel = invApp.TransientObjects.CreateObjectCollection();
             // Switching a model state can change or clear the selection in the application. Only
             // selected occurrences are copied and restored.
-            invApp.ActiveDocument.SelectSet.CopySelectedOccurrencesTo(currTr);
+            invApp.ActiveDocument.SelectSet.CopySelectedOccurrencesTo(currSel);
 
-            string sel = coboActiveModelState.SelectedItem.ToString();
+            string zustand = coboActiveModelState.SelectedItem.ToString();
 
             // Tag als Liste von Exemplaren behandeln (ein einzelnes Exemplar als Liste mit einem Element)
             if ((coboActiveModelState.Tag is ComponentOccurrence tagOcc ? new List<ComponentOccurrence> { tagOcc } : coboActiveModelState.Tag) is List<ComponentOccurrence> occList)
@@ -1624,14 +1620,14 @@ namespace IPropertyGrid
                     // Occurrences whose document lacks the chosen state, or already shows it, are
                     // skipped. One selected part without that state does not abort the switch for
                     // the others.
-                    if (vOccurrence.Suppressed == false && !(vOccurrence.Definition is VirtualComponentDefinition))
+                    if (!vOccurrence.Suppressed && !(vOccurrence.Definition is VirtualComponentDefinition))
                     {
                         Document occDoc = vOccurrence.Definition.Document as Document;
                         if (occDoc != null
-                            && CommonTools.ModelStatesTools.GetModelStates(occDoc).Cast<Inventor.ModelState>().Any(x => x.Name == sel)
-                            && vOccurrence.ActiveModelState != sel)
+                            && CommonTools.ModelStatesTools.GetModelStates(occDoc).Cast<Inventor.ModelState>().Any(x => x.Name == zustand)
+                            && vOccurrence.ActiveModelState != zustand)
                         {
-                            vOccurrence.ActiveModelState = sel;
+                            vOccurrence.ActiveModelState = zustand;
                         }
                     }
                 }
@@ -1640,14 +1636,14 @@ namespace IPropertyGrid
             {
                 // Wechsel im Teil- oder Baugruppenmodellzustand: Tag als Dokument behandeln
                 if (coboActiveModelState.Tag is PartDocument partDoc && partDoc.Views.Count > 0
-                    && partDoc.ModelStateName != sel)
+                    && partDoc.ModelStateName != zustand)
                 {
-                    partDoc.ComponentDefinition.ModelStates[sel].Activate();
+                    partDoc.ComponentDefinition.ModelStates[zustand].Activate();
                 }
                 else if (coboActiveModelState.Tag is AssemblyDocument assyDoc && assyDoc.Views.Count > 0
-                    && assyDoc.ModelStateName != sel)
+                    && assyDoc.ModelStateName != zustand)
                 {
-                    assyDoc.ComponentDefinition.ModelStates[sel].Activate();
+                    assyDoc.ComponentDefinition.ModelStates[zustand].Activate();
                 }
             }
 
@@ -1655,7 +1651,7 @@ namespace IPropertyGrid
             // skip the resulting change events. If the restore throws, the flag stays set until
             // the watchdog clears it after 60 s.
             selectionByCode = true;
-            invApp.ActiveDocument.SelectSet.RestoreSelectedOccurrencesFrom(currTr);
+            invApp.ActiveDocument.SelectSet.RestoreSelectedOccurrencesFrom(currSel);
             selectionByCode = false;
 
             UpdateGrid("CoboActiveModelState_SelectedIndexChanged");
@@ -1673,8 +1669,6 @@ namespace IPropertyGrid
 
                 if (invApp.ActiveDocument == null)
                     return;
-
-                Document doc = invApp.ActiveDocument;
 
                 ModelStates ms = invApp.ActiveDocument.GetModelStates();
 
@@ -1770,8 +1764,7 @@ namespace IPropertyGrid
 
                         coboActiveModelState.Items.AddRange(items);
                         schritt = "doc.ModelStateName";
-                        string txt = document.ModelStateName;
-                        SelectModelStateSilently(txt);
+                        SelectModelStateSilently(document.ModelStateName);
 
                         coboActiveModelState.Tag = document;
 
@@ -1785,7 +1778,7 @@ namespace IPropertyGrid
                     else if (selectionList[0].DocOrOcc is ComponentOccurrence occ)
                     {
                         schritt = "occ.Suppressed/Definition";
-                        if (occ.Suppressed == false && !(occ.Definition is VirtualComponentDefinition) && !(occ.Definition is WeldsComponentDefinition))
+                        if (!occ.Suppressed && !(occ.Definition is VirtualComponentDefinition) && !(occ.Definition is WeldsComponentDefinition))
                         {
                             Document occDoc = occ.Definition.Document as Document;
                             // An occurrence whose document was never saved gets no model-state
@@ -1797,8 +1790,7 @@ namespace IPropertyGrid
 
                                 coboActiveModelState.Items.AddRange(items);
                                 schritt = "occ.ActiveModelState";
-                                string txt = occ.ActiveModelState;
-                                SelectModelStateSilently(txt);
+                                SelectModelStateSilently(occ.ActiveModelState);
 
                                 coboActiveModelState.Tag = occ;
                             }
@@ -1812,12 +1804,12 @@ namespace IPropertyGrid
                 else // mehr als 1 Element angewählt, nur gemeinsame Modellzustände anzeigen
                 {
                     List<(ComponentOccurrence occ, string[] items)> list = new();
-                    List<string> items2 = new();
+                    List<string> gemeinsameZustände = new();
 
                     schritt = "Mehrfachauswahl sammeln";
                     foreach (SelectionListItem sli in selectionList)
                     {
-                        if (sli.DocOrOcc is ComponentOccurrence occ && occ.Suppressed == false
+                        if (sli.DocOrOcc is ComponentOccurrence occ && !occ.Suppressed
                                     && !(occ.Definition is VirtualComponentDefinition)
                                     && !(occ.Definition is WeldsComponentDefinition))
                         {
@@ -1827,32 +1819,32 @@ namespace IPropertyGrid
                                 string[] items = CommonTools.ModelStatesTools.GetModelStates(occDoc).Cast<Inventor.ModelState>().Select(ms => ms.Name).ToArray();
 
                                 list.Add((occ, items));
-                                items2.AddRange(items);
+                                gemeinsameZustände.AddRange(items);
                             }
                         }
                     }
                     schritt = "Mehrfachauswahl sammeln";
-                    items2 = items2.Distinct().ToList();
+                    gemeinsameZustände = gemeinsameZustände.Distinct().ToList();
 
                     // Prüfen, dass jedes Doc alle Items besitzt
-                    List<string> itemList = new();
+                    List<string> unvollständigeZustände = new();
                     // Every name missing from at least one occurrence is collected. The same name
                     // can be collected more than once, and removing it a second time does nothing.
-                    foreach (string item in items2)
+                    foreach (string item in gemeinsameZustände)
                     {
                         foreach (var pair in list)
                         {
                             if (!pair.items.Contains(item))
                             {
-                                itemList.Add(item);
+                                unvollständigeZustände.Add(item);
                             }
                         }
                     }
 
                     // unvollständige Items entfernen
-                    foreach (string del in itemList)
+                    foreach (string del in unvollständigeZustände)
                     {
-                        items2.Remove(del);
+                        gemeinsameZustände.Remove(del);
                     }
 
                     // Ist der aktive Modellzustand der einzelnen Exemplare verschieden?
@@ -1869,7 +1861,7 @@ namespace IPropertyGrid
                     else if (uniqueModelStates.Count() > 1)
                     {
                         // Verschiedene Zustände
-                        items2.Insert(0, Constants._VERSCHIEDEN_);
+                        gemeinsameZustände.Insert(0, Constants._VERSCHIEDEN_);
                         txt = Constants._VERSCHIEDEN_;
                     }
                     else
@@ -1882,9 +1874,9 @@ namespace IPropertyGrid
                     var occListFromList = list.Select(pair => pair.occ).ToList();
 
                     // Liste der gemeinsamen Modellzustände wird angezeigt.
-                    if (items2.Count > 0)
+                    if (gemeinsameZustände.Count > 0)
                     {
-                        coboActiveModelState.Items.AddRange((string[])items2.ToArray());
+                        coboActiveModelState.Items.AddRange(gemeinsameZustände.ToArray());
                         SelectModelStateSilently(txt);
                         // The tag holds the occurrences that remain after filtering. Those are the
                         // ones CoboActiveModelState_SelectedIndexChanged switches.
@@ -1928,7 +1920,7 @@ namespace IPropertyGrid
             // Zweigmarke für den Diagnoseeintrag
             string zweig = "KEIN ZWEIG – collectionList bleibt null";
 
-            // 1) Wenn das aktive Fenster eine Baugruppe ist
+            // Wenn das aktive Fenster eine Baugruppe ist
             if (invApp.ActiveDocument is AssemblyDocument assyDoc)
             {
                 sb.AppendLine($"  selectSet.Count == {selectSet.Count}");
@@ -1963,7 +1955,7 @@ namespace IPropertyGrid
                         if (selectSet[1] is AssemblyComponentDefinition assyCompDef)
                         {
                             collectionList = new ITPropertyCollectionList(assyCompDef.Document, displayDefList, false);
-                            sb.AppendLine($"    Hauptbaugruppe markiert");
+                            sb.AppendLine("    Hauptbaugruppe markiert");
                             zweig = "Assm/1/AssemblyComponentDefinition";
                         }
                         else if (selectSet[1] is ComponentOccurrence occ && !occ.Suppressed)
@@ -2033,10 +2025,10 @@ namespace IPropertyGrid
                 }
                 else // Zeichnung bzw. Modell der Erstansicht verwenden
                 {
-                    bool basisAnsicht = rbIPropsFromDrawing.Checked;
-                    collectionList = new ITPropertyCollectionList(drawDoc, displayDefList, basisAnsicht);
+                    bool vonZeichnung = rbIPropsFromDrawing.Checked;
+                    collectionList = new ITPropertyCollectionList(drawDoc, displayDefList, vonZeichnung);
                     sb.AppendLine($"Aktive Zeichnung: {drawDoc.FullDocumentName}");
-                    zweig = basisAnsicht ? "Drawing/von Zeichnung" : "Drawing/von Erstansicht";
+                    zweig = vonZeichnung ? "Drawing/von Zeichnung" : "Drawing/von Erstansicht";
                 }
             }
 
@@ -2079,7 +2071,6 @@ namespace IPropertyGrid
         /// </summary>
         private void FillTableLayoutPanel(ITPropertyCollectionList collectionList)
         {
-            var genStopwatch = Stopwatch.StartNew();  // Gesamtzeit
             // Vor dem Neuaufbau das Bestandsbild einblenden
             if (tlpProps.Controls.Count > 2)
                 screenshotOverlay?.Show();
@@ -2091,17 +2082,14 @@ namespace IPropertyGrid
                 int rowIndexCount = 1;
                 try
                 {
-                    var sw = Stopwatch.StartNew();
                     // vorhandene Elemente löschen
                     if (tlpProps.Controls.Count > 2)
                         ClearTableLayoutPanel(false);
 
-                    sw.Stop();
                     // ClearTableLayoutPanel pumps messages, so new selection events may arrive
                     // during it. Building rows for an outdated selection would be wasted work.
                     if (PassIsStale("ClearTableLayoutPanel")) return;
 
-                    var sw2 = Stopwatch.StartNew();
                     controlPairs.Clear();
 
                     // Zeilen für die Property-Tabelle anlegen
@@ -2116,15 +2104,11 @@ namespace IPropertyGrid
                     }
 
                     tlpProps.RowStyles.Add(new RowStyle(SizeType.Percent, 100)); // Rest
-                    sw2.Stop();
 
                     // Controls zunächst sammeln und erst danach einfügen
                     var controlsToAdd = new List<(Control ctrl, int col, int row)>();
 
-                    var sw3 = Stopwatch.StartNew();
-                    var userControlStopwatch = new Stopwatch();
                     bool isFirst = true;
-                    bool toggle = (collectionList.Count % 2) == 1;
                     int skippedNullDef = 0;
                     int skippedNullControl = 0;
                     foreach (ITPropertyCollection pColl in collectionList)
@@ -2151,7 +2135,7 @@ namespace IPropertyGrid
                             Text = iPropDisplayDef.DialogLabelName,
                             ForeColor = ControlColors.WndText,
                             BackColor = ControlColors.WndAlternate,
-                            Padding = new Padding(0, 3, 6, 0)
+                            Padding = new Padding(0, 3, INDENT, 0)
                         };
                         lbl.Font = PaintEventFonts.GetFontNormal(lbl);
 
@@ -2159,9 +2143,7 @@ namespace IPropertyGrid
                         lbl.MouseEnter += new EventHandler(MouseRowEnter);
                         lbl.MouseLeave += new EventHandler(MouseRowLeave);
 
-                        userControlStopwatch.Start();
                         Control c = UserControlFromCollection(pColl);
-                        userControlStopwatch.Stop();
                         if (c == null)
                         {
                             skippedNullControl++;
@@ -2169,9 +2151,9 @@ namespace IPropertyGrid
                         }
 
                         // Label als Link, wenn das Eingabefeld einen Pfad/URL liefert
-                        if (c is UcValueInput ucValueinput2 && !string.IsNullOrEmpty(ucValueinput2.LinkOnClick))
+                        if (c is UcValueInput linkInput && !string.IsNullOrEmpty(linkInput.LinkOnClick))
                         {
-                            lbl.Tag = ucValueinput2.LinkOnClick;
+                            lbl.Tag = linkInput.LinkOnClick;
                             lbl.Font = PaintEventFonts.GetFontLink(lbl);
                             lbl.Cursor = Cursors.Hand;
                             lbl.Click += new EventHandler(LblPropName_Click);
@@ -2189,12 +2171,12 @@ namespace IPropertyGrid
                         bool virt = pColl.ITProperties.Count == 1 && pColl.ITProperties[0].PropType == PropType.VirtualComponentProperty;
                         bool occBezug = iPropDisplayDef.FromOccurrence && !iPropDisplayDef.FromDocument;
                         bool docBezug = !iPropDisplayDef.FromOccurrence && iPropDisplayDef.FromDocument;
-                        bool schwW = pColl.ITProperties[0].PropType == PropType.WeldsComponentDefinition;
+                        bool istSchweissung = pColl.ITProperties[0].PropType == PropType.WeldsComponentDefinition;
 
                         // Bei Schweißkonstruktionen nur Material und Darstellung bearbeitbar.
                         iPropDisplayDef.ReadOnly = false;
 
-                        if (schwW
+                        if (istSchweissung
                             && iPropDisplayDef.DataType != ITPropertyDef.DataTypeEnum.MaterialProperty
                             && iPropDisplayDef.DataType != ITPropertyDef.DataTypeEnum.AppearanceProperty)
                         {
@@ -2278,11 +2260,8 @@ namespace IPropertyGrid
                         controlPairs.Add(new Tuple<Control, Control>(lbl, c));
 
                         rowIndexCount++;
-                        toggle = !toggle;
                     }
-                    sw3.Stop();
                     // alle Controls tatsächlich hinzufügen
-                    var sw4 = Stopwatch.StartNew();
 
                     // The table is cleared a second time right before insertion. Messages pumped
                     // during the first clear or during control creation may have left rows in the
@@ -2315,12 +2294,8 @@ namespace IPropertyGrid
 
                     foreach (var item in controlsToAdd)
                     {
-                        var ctrl = item.ctrl;
-                        int col = item.col;
-                        int row = item.row;
-                        tlpProps.Controls.Add(ctrl, col, row);
+                        tlpProps.Controls.Add(item.ctrl, item.col, item.row);
                     }
-                    sw4.Stop();
                 }
                 catch (Exception ex)
                 {
@@ -2366,7 +2341,6 @@ namespace IPropertyGrid
                 }
                 finally
                 {
-                    var sw5 = Stopwatch.StartNew();
                     tlpProps.ResumeLayout(false);
                     this.ResumeLayout(false);
                     // Layout was resumed without a layout pass, so this call is what actually
@@ -2374,10 +2348,8 @@ namespace IPropertyGrid
                     tlpProps.PerformLayout();  // Wichtig, da sonst die Anzeige nicht aktualisiert wird
                     tlpProps.Visible = true;
                     tlpProps.Refresh();
-                    sw5.Stop();
                 }
 
-                genStopwatch.Stop(); // Gesamtzeit
             }
             finally
             {
@@ -2388,9 +2360,9 @@ namespace IPropertyGrid
             // --- Nach dem Aufbau: DropDown-Breiten und ReadOnly setzen ---
             foreach (Control ctrl in tlpProps.Controls)
             {
-                if (ctrl is UcComboBoxXT uc)
+                if (ctrl is UcComboBoxXT ucComboBoxXT)
                 {
-                    foreach (Control vCtrl in uc.Controls[0].Controls)
+                    foreach (Control vCtrl in ucComboBoxXT.Controls[0].Controls)
                     {
                         // Only editable combo boxes get a wider drop-down, at least 100 px or the
                         // widest entry plus a scroll bar. Example: the longest entry measures 180
@@ -2414,25 +2386,25 @@ namespace IPropertyGrid
                     }
                     // ReadOnly is applied after all rows exist, because FillTableLayoutPanel sets
                     // the flag on the definition after the control was created.
-                    uc.ApplyReadOnly();
+                    ucComboBoxXT.ApplyReadOnly();
                 }
-                else if (ctrl is UcValueInput uc2)
+                else if (ctrl is UcValueInput ucValueInput)
                 {
-                    uc2.ApplyReadOnly();
+                    ucValueInput.ApplyReadOnly();
                 }
             }
 
 
             // Diagnoseeintrag: welche Dokumente im Grid angezeigt werden.
-            var liste = new List<string>();
+            var dokumente = new List<string>();
             int vergeben = 0;
             foreach (Control ctrl in tlpProps.Controls)
             {
-                var include = ctrl.Tag as ITPropertyCollection;
-                if (include == null || include.ITProperties.Count == 0)
+                var pColl = ctrl.Tag as ITPropertyCollection;
+                if (pColl == null || pColl.ITProperties.Count == 0)
                     continue;
                 vergeben++;
-                var doc = include.ITProperties[0].DocOrOcc;
+                var doc = pColl.ITProperties[0].DocOrOcc;
 
                 var docRes = doc as Document;
                 string name;
@@ -2446,12 +2418,12 @@ namespace IPropertyGrid
                     name = Logger.Safe(() => docRes.FullFileName);
                 }
 
-                if (!liste.Contains(name)) liste.Add(name);
+                if (!dokumente.Contains(name)) dokumente.Add(name);
             }
             Logger.WriteLine($"#{_currentPassId} GRID nach Aufbau: " +
                   $"Controls={tlpProps.Controls.Count}, mitTag={vergeben}, " +
                   $"controlPairs={controlPairs.Count}, " +
-                  $"Dokumente=[{string.Join(" | ", liste)}], Titel=\"{this.Text}\"");
+                  $"Dokumente=[{string.Join(" | ", dokumente)}], Titel=\"{this.Text}\"");
         }
 
         /// <summary>
@@ -2470,11 +2442,11 @@ namespace IPropertyGrid
                     return null;
 
                 // Prüfung, ob iProperty abhängig vom DocumentType angezeigt werden soll
-                if (coboFileList.Tag is object[] arrFull && arrFull.Length == 2
-                    && arrFull[0] is SelectionList p2
-                    && coboFileList.SelectedItem?.ToString() is string cbIndex)
+                if (coboFileList.Tag is object[] tagArr && tagArr.Length == 2
+                    && tagArr[0] is SelectionList selectionList
+                    && coboFileList.SelectedItem?.ToString() is string shortName)
                 {
-                    string cbText = p2?.GetFullName(cbIndex) ?? string.Empty;
+                    string fullName = selectionList?.GetFullName(shortName) ?? string.Empty;
 
                     // prüfen, ob Datei derzeit geöffnet ist
                     bool isOpen = false; Document doc = null;
@@ -2482,7 +2454,7 @@ namespace IPropertyGrid
                     // open" answer here, and the occurrence path below then checks the type.
                     try
                     {
-                        doc = invApp.Documents.ItemByName[cbText];
+                        doc = invApp.Documents.ItemByName[fullName];
                         isOpen = true;
                     }
                     catch { }
@@ -2502,7 +2474,7 @@ namespace IPropertyGrid
                             if (!pDef.FromOccurrence)
                                 return null;
 
-                            var occFromPath = asmDoc.ComponentDefinition.OccurrenceFromPath(cbText);
+                            var occFromPath = asmDoc.ComponentDefinition.OccurrenceFromPath(fullName);
                             if (occFromPath != null && !pDef.IsValidDocType(occFromPath.DefinitionDocumentType))
                                 return null;
                         }
@@ -2546,16 +2518,16 @@ namespace IPropertyGrid
                             var distinctIpropExpressions = Helper.DistinctIpropExpressions(cColl);
 
                             // Anzahl Einträge ohne Eigenschaft
-                            var c = cColl.ITProperties.Count(x => x.Prop == null);
+                            var ohneEigenschaft = cColl.ITProperties.Count(x => x.Prop == null);
 
                             // A combo box is used when there are preset values, when the selected
                             // items hold different values, or when some but not all items have the
-                            // property. Example: 3 items, one without the property, give c = 1
-                            // with Count 3, so a combo box is used. All 3 without it give c = 3
-                            // with Count 3, which is not a mixed case.
+                            // property. Example: 3 items, one without the property, give
+                            // ohneEigenschaft = 1 with Count 3, so a combo box is used. All 3 without
+                            // it give ohneEigenschaft = 3 with Count 3, which is not a mixed case.
                             if (pDef.DefaultValues.Count > 1
                                 || distinctIpropExpressions.Count > 1
-                                || c > 0 && cColl.ITProperties.Count != c)
+                                || ohneEigenschaft > 0 && cColl.ITProperties.Count != ohneEigenschaft)
                             {
                                 // ComboBoxXT, um Auswahl- und Mehrfachwerte zu ermöglichen
                                 var c2 = new UcComboBoxXT(cColl);
@@ -2592,7 +2564,7 @@ namespace IPropertyGrid
                             var dtp = c.Add(cColl);
                             if (dtp != null)
                             {
-                                c.OnValueChanged += new MyDateTimePickerEventHandler(Dtx_OnValueChanged);
+                                c.OnValueChanged += new MyDateTimePickerEventHandler(DateTimePickerXT_OnValueChanged);
                                 userControl = dtp;
                             }
                         }
@@ -2614,7 +2586,7 @@ namespace IPropertyGrid
                                  || pDef.DataType == ITPropertyDef.DataTypeEnum.AppearanceProperty)
                         {
                             // Material oder Darstellung wird mit ComboBoxXT instanziert
-                            AssetsEnumerator materialAssets = null;
+                            AssetsEnumerator assets = null;
 
                             if (pDef.DataType == ITPropertyDef.DataTypeEnum.MaterialProperty)
                             {
@@ -2624,11 +2596,11 @@ namespace IPropertyGrid
                                 {
                                     try
                                     {
-                                        materialAssets = invApp.ActiveMaterialLibrary.MaterialAssets;
+                                        assets = invApp.ActiveMaterialLibrary.MaterialAssets;
                                     }
                                     catch
                                     {
-                                        Syncfusion.Windows.Forms.MessageBoxAdv.Show(this,
+                                        MessageBoxAdv.Show(this,
                                             $"Die Materialbibliothek {materialLibrary.LibraryFilename} konnte nicht gelesen werden. " +
                                             $"Das Eingabefeld \"Material\" wird nicht angezeigt. " +
                                             $"Korrigieren Sie Ihre Projekteinstellungen.", "iProperty-Browser 2026", MessageBoxButtons.OK);
@@ -2637,7 +2609,7 @@ namespace IPropertyGrid
                                 }
                                 else
                                 {
-                                    Syncfusion.Windows.Forms.MessageBoxAdv.Show(this,
+                                    MessageBoxAdv.Show(this,
                                         "Die Materialbibliothek " + materialLibrary.LibraryFilename + " wurde nicht gefunden. Das Eingabefeld \"Material\" wird nicht angezeigt. Korrigieren Sie Ihre Projekteinstellungen.",
                                         "iProperty-Browser 2026", MessageBoxButtons.OK);
                                     return null;
@@ -2648,11 +2620,11 @@ namespace IPropertyGrid
                                 var appearanceLibrary = invApp.DesignProjectManager.ActiveDesignProject.ActiveAppearanceLibrary;
                                 if (System.IO.File.Exists(appearanceLibrary.LibraryFilename))
                                 {
-                                    materialAssets = invApp.ActiveAppearanceLibrary.AppearanceAssets;
+                                    assets = invApp.ActiveAppearanceLibrary.AppearanceAssets;
                                 }
                                 else
                                 {
-                                    Syncfusion.Windows.Forms.MessageBoxAdv.Show(this,
+                                    MessageBoxAdv.Show(this,
                                         "Die Darstellungsbibliothek " + appearanceLibrary.LibraryFilename + " wurde nicht gefunden. Das Eingabefeld \"Darsteellung\" wird nicht angezeigt. Korrigieren Sie Ihre Projekteinstellungen.",
                                         "iProperty-Browser 2026", MessageBoxButtons.OK);
                                     return null;
@@ -2660,7 +2632,7 @@ namespace IPropertyGrid
                             }
 
                             // Assets als Auswahlwerte übernehmen
-                            foreach (Asset asset in materialAssets)
+                            foreach (Asset asset in assets)
                             {
                                 // The assets are added to the shared DefaultValues of the
                                 // definition. The Contains check keeps repeated builds from adding
@@ -2721,7 +2693,7 @@ namespace IPropertyGrid
 
 
         // Entfernt alle Zeilen außer den Überschriften aus der Tabelle.
-        private void ClearTableLayoutPanel(bool command = false)
+        private void ClearTableLayoutPanel(bool neuaufbau = false)
         {
             // Vorher-Bild über tlpProps legen, falls noch nicht sichtbar.
             bool selbstAnzeige = false;
@@ -2736,7 +2708,7 @@ namespace IPropertyGrid
                 SuspendLayout();
                 tlpProps.SuspendLayout();
 
-                List<Control> stayControlList = new List<Control>();
+                List<Control> entfernteControls = new List<Control>();
                 List<string> skippedList = new List<string>();
 
                 // Fokus in das Inventor-Fenster setzen
@@ -2827,14 +2799,14 @@ namespace IPropertyGrid
                             {
                                 if (dtp.Tag is DateTimePickerXT dtpXT)
                                 {
-                                    dtpXT.OnValueChanged -= new MyDateTimePickerEventHandler(Dtx_OnValueChanged);
+                                    dtpXT.OnValueChanged -= new MyDateTimePickerEventHandler(DateTimePickerXT_OnValueChanged);
                                     dtp.Tag = null;
                                 }
                             }
 
                             // Control entfernen
                             tlpProps.Controls.Remove(ctrl);
-                            stayControlList.Add(ctrl);
+                            entfernteControls.Add(ctrl);
                         }
                         catch (Exception)
                         {
@@ -2844,7 +2816,7 @@ namespace IPropertyGrid
                 }
 
                 // Zeilen zurücksetzen, beim Neuaufbau nicht
-                if (!command)
+                if (!neuaufbau)
                 {
                     tlpProps.RowStyles.Clear();
                     tlpProps.RowStyles.Add(new RowStyle(SizeType.AutoSize));  // Header
@@ -2855,9 +2827,9 @@ namespace IPropertyGrid
                 controlPairs.Clear();
 
                 // Entfernte Controls freigeben
-                if (stayControlList.Count > 0)
+                if (entfernteControls.Count > 0)
                 {
-                    foreach (var ctrl in stayControlList)
+                    foreach (var ctrl in entfernteControls)
                     {
                         try
                         {
@@ -2871,7 +2843,7 @@ namespace IPropertyGrid
                             // Ignorieren - nicht kritisch
                         }
                     }
-                    stayControlList.Clear();
+                    entfernteControls.Clear();
 
                     try
                     {
@@ -2919,11 +2891,10 @@ namespace IPropertyGrid
                     else if (System.IO.File.Exists(path))
                     {
                         // Path is a file: select it in Windows Explorer
-                        string arguments = $"/e, /select, \"{path}\"";
                         Process.Start(new ProcessStartInfo
                         {
                             FileName = "explorer.exe",
-                            Arguments = arguments,
+                            Arguments = $"/e, /select, \"{path}\"",
                             UseShellExecute = true
                         });
                     }
@@ -2972,7 +2943,7 @@ namespace IPropertyGrid
                     msgRestLines += $"{uc.iTPropertyCollection.ITPropertyDisplayDef.DialogLabelName} = {uc.value}\r\n";
                 }
 
-                if (Syncfusion.Windows.Forms.MessageBoxAdv.Show(this,
+                if (MessageBoxAdv.Show(this,
                                                                 "Es wurden mehrere Werte geändert. Sollen alle Änderungen übernommen werden?",
                                                                 this.Text,
                                                                 new string[] { "Ja", "Nein" },
@@ -3022,7 +2993,7 @@ namespace IPropertyGrid
                     return;
 
                 // Keine Änderung übernehmen, wenn sie vom Code ausgelöst wurde
-                if (updateByCode == true)
+                if (updateByCode)
                     return;
 
                 if (e.Value == Constants._VERSCHIEDEN_)
@@ -3048,7 +3019,7 @@ namespace IPropertyGrid
                     catch (Exception ex)
                     {
                         // Der Fehler wird gemeldet, damit der Wert nicht als geschrieben gilt.
-                        Syncfusion.Windows.Forms.MessageBoxAdv.Show(this, ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBoxAdv.Show(this, ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }));
 
@@ -3067,7 +3038,7 @@ namespace IPropertyGrid
         }
 
 
-        private void Dtx_OnValueChanged(object sender, MyDateTimePickerEventArgs e)
+        private void DateTimePickerXT_OnValueChanged(object sender, MyDateTimePickerEventArgs e)
         {
             UpdateValues(e.ITPropertyCollection, e.Value.ToString());
         }
@@ -3083,17 +3054,15 @@ namespace IPropertyGrid
         private void UpdateValues(ITPropertyCollection iTPropertyCollection, string addValue, bool redisplayGrid = true)
         {
             // Inventor-Auswahl merken, um sie nach dem Schreiben wiederherzustellen.
-            var currTr = invApp.TransientObjects.CreateObjectCollection();
-            invApp.ActiveDocument.SelectSet.CopySelectedOccurrencesTo(currTr);
+            var currSel = invApp.TransientObjects.CreateObjectCollection();
+            invApp.ActiveDocument.SelectSet.CopySelectedOccurrencesTo(currSel);
             var fehler = new List<string>();
 
             var iPDef = iTPropertyCollection?.ITPropertyDisplayDef;
             if (iTPropertyCollection != null && iPDef != null)
             {
                 string err = string.Empty;
-                SelectionList selectionList;
-                ITPropertyCollectionList collectionList;
-                ParseCoboFileListTag(out selectionList, out collectionList);
+                ParseCoboFileListTag(out SelectionList selectionList, out _);
                 
                 if (selectionList != null)
                 {
@@ -3117,29 +3086,29 @@ namespace IPropertyGrid
                         {
                             UpdateSettings updateSettings = new UpdateSettings();
                             updateSettings.ResetAppearanceOnMaterialChange = Properties.Settings.Default.ResetAppearance;
-                            foreach (var nameValMap in iTPropertyCollection.ITProperties)
+                            foreach (var iTProperty in iTPropertyCollection.ITProperties)
                             {
-                                if (isAppearanceProp && nameValMap.DocOrOcc is ComponentOccurrence occ)
+                                if (isAppearanceProp && iTProperty.DocOrOcc is ComponentOccurrence occ)
                                 {
                                     // Darstellung je nach Quelle am Dokument oder am Exemplar setzen
                                     if (appearanceSource == ITPropertyDef.AppearanceSource.Document && occ.Definition.Document == selectionListItem.DocOrOcc)
                                     {
                                         // The map is pointed at the object that should receive the
                                         // value before the write.
-                                        nameValMap.DocOrOcc = occ.Definition.Document;
-                                        selectionListItem.Update(nameValMap, addValue, updateSettings, out err);
+                                        iTProperty.DocOrOcc = occ.Definition.Document;
+                                        selectionListItem.Update(iTProperty, addValue, updateSettings, out err);
                                         if (err.Length > 0) fehler.Add($"{selectionListItem.ShortName}: {err}");
                                     }
                                     else if (appearanceSource == ITPropertyDef.AppearanceSource.Occurrence && occ == selectionListItem.DocOrOcc)
                                     {
-                                        nameValMap.DocOrOcc = occ;
-                                        selectionListItem.Update(nameValMap, addValue, updateSettings, out err);
+                                        iTProperty.DocOrOcc = occ;
+                                        selectionListItem.Update(iTProperty, addValue, updateSettings, out err);
                                         if (err.Length > 0) fehler.Add($"{selectionListItem.ShortName}: {err}");
                                     }
                                 }
-                                else if (nameValMap.DocOrOcc == selectionListItem.DocOrOcc)
+                                else if (iTProperty.DocOrOcc == selectionListItem.DocOrOcc)
                                 {
-                                    selectionListItem.Update(nameValMap, addValue, updateSettings, out err);
+                                    selectionListItem.Update(iTProperty, addValue, updateSettings, out err);
                                     if (err.Length > 0) fehler.Add($"{selectionListItem.ShortName}: {err}");
                                 }
                             }
@@ -3150,7 +3119,7 @@ namespace IPropertyGrid
 
             // Die Inventor-Auswahl wiederherstellen
             selectionByCode = true;
-            invApp.ActiveDocument.SelectSet.RestoreSelectedOccurrencesFrom(currTr);
+            invApp.ActiveDocument.SelectSet.RestoreSelectedOccurrencesFrom(currSel);
             selectionByCode = false;
 
             if (redisplayGrid)
@@ -3158,7 +3127,7 @@ namespace IPropertyGrid
 
             // Nicht geschriebene Werte melden
             if (fehler.Count > 0)
-                Syncfusion.Windows.Forms.MessageBoxAdv.Show(this, string.Join("\r\n", fehler), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBoxAdv.Show(this, string.Join("\r\n", fehler), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         /// <summary>
@@ -3195,15 +3164,13 @@ namespace IPropertyGrid
         }
 
         // Setzt die Massenberechnung, das Bild der Checkbox und speichert die Einstellung.
-        private void SetCalculateMass(bool pflicht)
+        private void SetCalculateMass(bool aktiv)
         {
-            ITPropertyCollectionList pColl;
-            SelectionList selList;
-            ParseCoboFileListTag(out selList, out pColl);
+            ParseCoboFileListTag(out _, out ITPropertyCollectionList pColl);
             if (pColl != null)
-                pColl.CalculateMass = pflicht;
+                pColl.CalculateMass = aktiv;
 
-            cbCalculateMass.Image = pflicht
+            cbCalculateMass.Image = aktiv
                 ? Properties.Resources.MasseSummierungActiveColor
                 : Properties.Resources.MasseSummierung;
             
@@ -3215,9 +3182,9 @@ namespace IPropertyGrid
         {
             // While selectionByCode is set, the priority buttons only show state and do not write
             // back to the document.
-            if (selectionByCode == true) { return; }
+            if (selectionByCode) { return; }
 
-            if (rbKomponentenpriorität.Checked == true)
+            if (rbKomponentenpriorität.Checked)
             {
                 Logger.WriteLine("*** SelectionPriority changed to kComponentSelectionPriority ***");
                 invApp.ActiveDocument.SelectionPriority = SelectionPriorityEnum.kComponentSelectionPriority;
@@ -3225,9 +3192,9 @@ namespace IPropertyGrid
         }
         private void RbBauteilpriorität_CheckedChanged(object sender, EventArgs e)
         {
-            if (selectionByCode == true) { return; }
+            if (selectionByCode) { return; }
 
-            if (rbBauteilpriorität.Checked == true)
+            if (rbBauteilpriorität.Checked)
             {
                 Logger.WriteLine("*** SelectionPriority changed to kPartSelectionPriority ***");
                 invApp.ActiveDocument.SelectionPriority = SelectionPriorityEnum.kPartSelectionPriority;
@@ -3270,12 +3237,11 @@ namespace IPropertyGrid
         /// </summary>
         private void btnSync_Click(object sender, EventArgs e)
         {
-            var invAppActiveDoc = invApp.ActiveDocument;
-            if (invAppActiveDoc is DrawingDocument drawDoc)
+            if (invApp.ActiveDocument is DrawingDocument drawDoc)
             {
                 if (drawDoc.ActiveSheet.DrawingViews.Count == 0)
                 {
-                    Syncfusion.Windows.Forms.MessageBoxAdv.Show(this, TR.T("Keine Ansicht vorhanden!", 14), this.Text
+                    MessageBoxAdv.Show(this, TR.T("Keine Ansicht vorhanden!", 14), this.Text
                                                     , MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 else
@@ -3357,11 +3323,11 @@ namespace IPropertyGrid
                                 // Vorhandene Ansichtsdarstellung suchen
                                 RepresentationsManager repsMgr = asmDoc.ComponentDefinition.RepresentationsManager;
                                 DesignViewRepresentation designViewRepr = null;
-                                foreach (DesignViewRepresentation designViewReprCounter in repsMgr.DesignViewRepresentations)
+                                foreach (DesignViewRepresentation vorhandeneDarstellung in repsMgr.DesignViewRepresentations)
                                 {
-                                    if (designViewReprCounter.Name == frm.DarstellungAuswahlsatzErstellen)
+                                    if (vorhandeneDarstellung.Name == frm.DarstellungAuswahlsatzErstellen)
                                     {
-                                        designViewRepr = designViewReprCounter;
+                                        designViewRepr = vorhandeneDarstellung;
                                         break;
                                     }
                                 }
@@ -3431,35 +3397,35 @@ namespace IPropertyGrid
         {
             if (sender is Control c)
             {
-                HightlightRow(c);
+                HighlightRow(c);
             }
         }
         private void MyOnMouseEnter(object control)
         {
             if (control is Control c)
             {
-                HightlightRow(c);
+                HighlightRow(c);
             }
         }
         private void MouseRowLeave(object sender, EventArgs e)
         {
             if (sender is Control c)
             {
-                ClearHightlightRow(c);
+                ClearHighlightRow(c);
             }
         }
         private void MyOnMouseLeave(object control)
         {
             if (control is Control c)
             {
-                ClearHightlightRow(c);
+                ClearHighlightRow(c);
             }
         }
         /// <summary>
-        /// The colour of the label before the highlight is kept in one field. ClearHightlightRow
+        /// The colour of the label before the highlight is kept in one field. ClearHighlightRow
         /// puts it back, so Enter and Leave are expected in pairs.
         /// </summary>
-        private void HightlightRow(Control c)
+        private void HighlightRow(Control c)
         {
             if (c is null)
                 return;
@@ -3473,12 +3439,12 @@ namespace IPropertyGrid
                 // The label is darkened by 7 on each channel and shifted right by 6 px as the
                 // highlight. Example: 240,240,240 becomes 233,233,233.
                 controlPair.Item1.BackColor = System.Drawing.Color.FromArgb(255, backupColor.R - 7, backupColor.G - 7, backupColor.B - 7);
-                controlPair.Item1.Padding = new Padding(6, 3, 0, 0);
+                controlPair.Item1.Padding = new Padding(INDENT, 3, 0, 0);
             }
         }
 
 
-        private void ClearHightlightRow(Control c)
+        private void ClearHighlightRow(Control c)
         {
             if (c is null)
                 return;
@@ -3489,7 +3455,7 @@ namespace IPropertyGrid
             if (controlPair != null)
             {
                 controlPair.Item1.BackColor = backupColor;
-                controlPair.Item1.Padding = new Padding(0, 3, 6, 0);
+                controlPair.Item1.Padding = new Padding(0, 3, INDENT, 0);
             }
         }
 
