@@ -204,12 +204,8 @@ namespace IPropertyGrid
             box.Items.Add(TR.T("Vorgabe", 426)); // * Default
             foreach (DataTable dataTable in cfgDataSet.Tables)
             {
-                if (dataTable.TableName == (TR.T("Vorgabe", 426)))
-                { /*do nothing*/ }
-                else
-                {
+                if (dataTable.TableName != TR.T("Vorgabe", 426))
                     box.Items.Add(dataTable.TableName);
-                }
             }
         }
 
@@ -324,9 +320,9 @@ namespace IPropertyGrid
                         }
                     }
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    MessageBoxAdv.Show(owner, ex2.Message, fullFileNameConfig);
+                    MessageBoxAdv.Show(owner, ex.Message, fullFileNameConfig);
                 }
             }
         }

@@ -192,7 +192,7 @@ public class ITPropertyCollectionList : List<ITPropertyCollection>
                 break;
             case DataTypeEnum.MassProperty:
                 MassProperties masse = occ != null ? occ.MassProperties
-                    : doc is PartDocument teil2 ? teil2.ComponentDefinition.MassProperties
+                    : doc is PartDocument bauteil ? bauteil.ComponentDefinition.MassProperties
                     : (doc as AssemblyDocument)?.ComponentDefinition.MassProperties;
                 e.Prop = masse;
                 e.Value = masse?.Mass.ToString();

@@ -84,7 +84,7 @@ public static class InventorColorExtensions
             color = transObjects.CreateColor(0, 0, 0, 1);
             // The fallback still returns a fully opaque black colour after the message box, so
             // callers always receive a usable Color.
-            MessageBox.Show("Unbekannte Farbe " + rgbo.ToString());
+            MessageBox.Show("Unbekannte Farbe " + rgbo);
         }
 
         return color;

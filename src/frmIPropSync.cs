@@ -11,8 +11,8 @@ namespace IPropertyGrid
     /// </summary>
     public class frmIPropSync : Form
     {
-        private static readonly string[] StandardSätze = { "Inventor Summary Information", "Inventor Document Summary Information", "Design Tracking Properties" };
-        private const string BenutzerSatz = "Inventor User Defined Properties";
+        private static readonly string[] StandardSätze = { PropertiesIO.ZUSAMMENFASSUNG, PropertiesIO.DOKUMENTZUSAMMENFASSUNG, PropertiesIO.KONSTRUKTIONSVERFOLGUNG };
+        private const string BenutzerSatz = PropertiesIO.BENUTZERDEFINIERT;
 
         // Beschreiben das Dokument selbst (Datei, Masse, Material ...) und werden nicht übernommen.
         private static readonly HashSet<string> NichtÜbernehmen = new HashSet<string>
@@ -60,7 +60,7 @@ namespace IPropertyGrid
 
             Text = "iProperties synchronisieren";
             Font = new Font("Segoe UI", 9F);
-            BackColor = ControlColors.BackgrundColor;
+            BackColor = ControlColors.BackgroundColor;
             ForeColor = ControlColors.NormalTextColor;
             StartPosition = FormStartPosition.Manual;
             Location = new Point(invApp.Left + 100, invApp.Top + 100);

@@ -36,7 +36,7 @@ namespace IPropertyGrid
             _app = invApp ?? throw new ArgumentNullException(nameof(invApp));
             Text = "Suchen (" + configName + ")";
             Font = new Font("Segoe UI", 9F);
-            BackColor = ControlColors.BackgrundColor;
+            BackColor = ControlColors.BackgroundColor;
             ForeColor = ControlColors.NormalTextColor;
             StartPosition = FormStartPosition.Manual;
             Location = new Point(invApp.Left + 100, invApp.Top + 100);

@@ -76,7 +76,7 @@ public static class ChainImportReport
         }
 
         var lines = new System.Text.StringBuilder();
-        // Sheet names are grouped and ordered case-insensitively, so "Maße" and "MASSE"-style
+        // Sheet names are grouped and ordered case-insensitively, so "Masse" and "MASSE"-style
         // variants differing only in case form one block.
         foreach (var sheetGroup in issues
             .GroupBy(

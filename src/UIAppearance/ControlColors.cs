@@ -85,9 +85,9 @@ internal static class ControlColors
     }
 
     /// <summary>
-    /// Gets the color for the normal backgrund
+    /// Gets the color for the normal background
     /// </summary>
-    public static System.Drawing.Color BackgrundColor
+    public static System.Drawing.Color BackgroundColor
     {
         get
         {
@@ -100,7 +100,7 @@ internal static class ControlColors
     }
 
     /// <summary>
-    /// Gets the color for grid rows used for behind kind of seperating individual columns
+    /// Gets the color for grid rows used for behind kind of separating individual columns
     /// </summary>
     public static System.Drawing.Color GridRowColor
     {
@@ -201,8 +201,8 @@ internal static class ControlColors
         }
     }
 
-    /// <summary>Window background (form, panels, labels); the same as BackgrundColor.</summary>
-    public static System.Drawing.Color WndBack => BackgrundColor;
+    /// <summary>Window background (form, panels, labels); the same as BackgroundColor.</summary>
+    public static System.Drawing.Color WndBack => BackgroundColor;
 
     /// <summary>Window text colour; the same as NormalTextColor.</summary>
     public static System.Drawing.Color WndText => NormalTextColor;
@@ -238,7 +238,7 @@ internal static class ControlColors
         btn.Style.FocusedForeColor = ButtonTextColor;
         // Disabled buttons take the page background and the disabled colour as text, which makes
         // them blend into the panel.
-        btn.Style.DisabledBackColor = BackgrundColor;
+        btn.Style.DisabledBackColor = BackgroundColor;
         btn.Style.DisabledForeColor = ButtonBackgroundColorDisabled;
     }
 }

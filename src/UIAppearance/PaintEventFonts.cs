@@ -34,16 +34,16 @@ internal static class PaintEventFonts
     private static string? _lastBaseFontKey = null;
 
     /// <summary>
-    /// Initializes the font cache with automatic cleanup on process exit.
+    /// Initializes the font cache, which is emptied on process exit.
     /// </summary>
     static PaintEventFonts()
     {
-        // Register cleanup handler to ensure fonts are disposed on process exit
+        // Register cleanup handler to empty the cache on process exit
         AppDomain.CurrentDomain.ProcessExit += OnProcessExit;
     }
 
     /// <summary>
-    /// Handles application shutdown to cleanup GDI+ resources.
+    /// Handles application shutdown by emptying the font cache.
     /// </summary>
     private static void OnProcessExit(object? sender, EventArgs e)
     {
@@ -329,7 +329,7 @@ internal static class PaintEventFonts
         try
         {
             var logBuilder = new StringBuilder();
-            logBuilder.AppendLine($"CREATE FONT:");
+            logBuilder.AppendLine("CREATE FONT:");
             logBuilder.AppendLine($"FontFamily: {font.FontFamily}");
             logBuilder.AppendLine($"Font: {font.Name}");
             logBuilder.AppendLine($"Size: {font.Size}");
