@@ -374,7 +374,7 @@ namespace IPropertyGrid
 
             if (invApp == null)
             {
-                //open Autodesk Inventor 
+                //mit dem laufenden Autodesk Inventor verbinden
                 invApp = (Inventor.Application)CommonTools
                                                 .Marshal2
                                                 .GetActiveObject("Inventor.Application");
@@ -575,7 +575,7 @@ namespace IPropertyGrid
                 cbModelStateEditScope.Image = Properties.Resources.ModelStateEditScope;
 
             // Button Modellzustände-Tabelle
-            ControlColors.SetSyncFusionButtonStyle(btnShowModelStatesTable);
+            ControlColors.SetSyncfusionButtonStyle(btnShowModelStatesTable);
 
             // Panel1
             panel1.BackColor = ControlColors.WndBack;
@@ -606,7 +606,7 @@ namespace IPropertyGrid
             rbIPropsFromDrawing.ForeColor = ControlColors.WndText;
 
             // button für iPropsync
-            ControlColors.SetSyncFusionButtonStyle(btnSync);
+            ControlColors.SetSyncfusionButtonStyle(btnSync);
 
             // Combobox Konfiguration
             coboiPropKonfig.FlatStyle = FlatStyle.Popup;
@@ -624,10 +624,10 @@ namespace IPropertyGrid
             rbBauteilpriorität.ForeColor = ControlColors.WndText;
 
             // button Suchen
-            ControlColors.SetSyncFusionButtonStyle(btnSuchen);
+            ControlColors.SetSyncfusionButtonStyle(btnSuchen);
 
             // button btnBOM (Bill Of Material)
-            ControlColors.SetSyncFusionButtonStyle(btnBOM);
+            ControlColors.SetSyncfusionButtonStyle(btnBOM);
 
             // Checkbox Massenberechnung
             cbCalculateMass.FlatStyle = FlatStyle.Flat;
@@ -636,10 +636,10 @@ namespace IPropertyGrid
             cbCalculateMass.ForeColor = ControlColors.WndText;
 
             // Button Aktualisieren
-            ControlColors.SetSyncFusionButtonStyle(btnUpdate);
+            ControlColors.SetSyncfusionButtonStyle(btnUpdate);
 
             // Button Import-, Export-Dialog
-            ControlColors.SetSyncFusionButtonStyle(btnIPropsAuswählen);
+            ControlColors.SetSyncfusionButtonStyle(btnIPropsAuswählen);
 
             // Bilder der Buttons passend zum Theme (dunkel/hell)
             if (AppearanceManager.Theme == AppearanceManager.InventorTheme.Dunkel)
@@ -2530,19 +2530,19 @@ namespace IPropertyGrid
                                 || ohneEigenschaft > 0 && cColl.ITProperties.Count != ohneEigenschaft)
                             {
                                 // ComboBoxXT, um Auswahl- und Mehrfachwerte zu ermöglichen
-                                var c2 = new UcComboBoxXT(cColl);
-                                if (c2 != null)
+                                var ucComboBoxXT = new UcComboBoxXT(cColl);
+                                if (ucComboBoxXT != null)
                                 {
-                                    c2.OnValueChanged += new MyUcComboBoxEventHandler(ComboBoxXT_OnValueChanged);
-                                    userControl = c2;
+                                    ucComboBoxXT.OnValueChanged += new MyUcComboBoxEventHandler(ComboBoxXT_OnValueChanged);
+                                    userControl = ucComboBoxXT;
                                 }
                             }
                             else
                             {
                                 // UC mit ValueInput instanziert
-                                var c2 = new UcValueInput(cColl);
-                                c2.OnValueChanged += new MyUcValueInputHandler(UcValueInput_OnValueChanged);
-                                userControl = c2;
+                                var ucValueInput = new UcValueInput(cColl);
+                                ucValueInput.OnValueChanged += new MyUcValueInputHandler(UcValueInput_OnValueChanged);
+                                userControl = ucValueInput;
                             }
                         }
                         else if (pDef.DataType == ITPropertyDef.DataTypeEnum.BoolProperty)
@@ -2678,9 +2678,9 @@ namespace IPropertyGrid
                         break;
 
                     case PropType.PromptFromDrawingSheet:
-                        var c4 = new UcValueInput(cColl);
-                        c4.OnValueChanged += new MyUcValueInputHandler(UcValueInput_OnValueChanged);
-                        userControl = c4;
+                        var wertEingabe = new UcValueInput(cColl);
+                        wertEingabe.OnValueChanged += new MyUcValueInputHandler(UcValueInput_OnValueChanged);
+                        userControl = wertEingabe;
                         break;
                 }
             }

@@ -223,10 +223,10 @@ internal static class ControlColors
     public static System.Drawing.Color Standardfarbe => BasicColors.TextMuted;
 
     /// <summary>
-    /// Sets the style of a SyncFusion button.
+    /// Sets the style of a Syncfusion button.
     /// </summary>
     /// <param name="btn">The button to style.</param>
-    internal static void SetSyncFusionButtonStyle(Syncfusion.WinForms.Controls.SfButton btn)
+    internal static void SetSyncfusionButtonStyle(Syncfusion.WinForms.Controls.SfButton btn)
     {
         // Hover and focused states reuse the normal colours, so the button does not visibly change
         // on hover or focus.
