@@ -1201,7 +1201,7 @@ namespace IPropertyGrid
             if (!_updateRunning) return false;
             int n = _eventGeneration - _passGeneration;
             if (n == 0 && !_updateDirty) return false;
-            Logger.WriteLine($"#{_currentPassId} VERALTET nach {stelle}: {n} Ereignis(se), dirty={_updateDirty} -> LogAbbruch, Nachlauf folgt");
+            Logger.WriteLine($"#{_currentPassId} VERALTET nach {stelle}: {n} Ereignis(se), dirty={_updateDirty} -> Abbruch, Nachlauf folgt");
             _updateDirty = true;
             // A reason already set by a deferred UpdateGrid call is kept, because it says more in
             // the log than "Veraltet".
@@ -2446,7 +2446,7 @@ namespace IPropertyGrid
                     && tagArr[0] is SelectionList selectionList
                     && coboFileList.SelectedItem?.ToString() is string shortName)
                 {
-                    string fullName = selectionList?.GetFullName(shortName) ?? string.Empty;
+                    string fullName = selectionList.GetFullName(shortName) ?? string.Empty;
 
                     // prüfen, ob Datei derzeit geöffnet ist
                     bool isOpen = false; Document doc = null;
